@@ -1,0 +1,40 @@
+using System;
+using System.Windows.Forms;
+using System.IO;
+
+namespace Kwt
+{
+    static class Utils
+    {
+        /// <summary>
+        /// Drops one trailing slash or backslash, then joins with the platform separator: "C:\tmp\"
+        /// and "a.log" give "C:\tmp\a.log". A null path gives "\a.log".
+        /// </summary>
+        public static string FileConcatenate(String path, string fileName)
+        {
+            if (path != null && (path.EndsWith("\\", StringComparison.OrdinalIgnoreCase) || path.EndsWith("/", StringComparison.OrdinalIgnoreCase)))
+            {
+                path = path.Substring(0, path.Length - 1);
+            }
+            return path + Path.DirectorySeparatorChar + fileName;
+        }
+
+        /// <summary>
+        /// Creates the trace directory when absent. A null or empty fileName returns the directory
+        /// path itself.
+        /// </summary>
+        public static String CreateTracePath(String fileName)
+        {
+            String path = KwtConst.SAP_KWT_PATH;
+            if (!Directory.Exists(path))
+            {
+                Directory.CreateDirectory(path);
+            }
+            if (!String.IsNullOrEmpty(fileName))
+            {
+                path = FileConcatenate(path, fileName);
+            }
+            return path;
+        }
+    }
+}
