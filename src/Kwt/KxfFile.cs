@@ -563,7 +563,7 @@ namespace Kwt {
             "PROGRESS: '" + progr + "'";
 
           trace.Error(traceId, msg);
-          MessageHandler.Message(msg, MsgType.Modal, false);
+          MessageHandler.Message(msg, MessageType.ERROR, false);
           MessageHandler.Message(NLS.Get("KX_1"));
           Translate.KwtQuit();
         }
@@ -600,8 +600,8 @@ namespace Kwt {
             msg = GetErrorMessage(loioGuid, phioGuid, phioClass, role, phioDocumentFormat);
 
             trace.Error(traceId, msg);
-            MessageHandler.Message(msg, MsgType.Modal, false);
-            MessageHandler.Message(NLS.Get("KX_1"), MsgType.Hint, true);
+            MessageHandler.Message(msg, MessageType.ERROR, false);
+            MessageHandler.Message(NLS.Get("KX_1"), MessageType.INFO, true);
             Translate.KwtQuit();
           } // if
 
@@ -613,13 +613,13 @@ namespace Kwt {
             msg = GetErrorMessage(loioGuid, phioGuid, phioClass, role, phioDocumentFormat);
             trace.Error(traceId, msg);
             trace.Error(traceId, "phio.Init failt (wrong role?)");
-            MessageHandler.Message(msg, MsgType.Modal, false);
-            MessageHandler.Message(NLS.Get("KX_1"), MsgType.Hint, true);
+            MessageHandler.Message(msg, MessageType.ERROR, false);
+            MessageHandler.Message(NLS.Get("KX_1"), MessageType.INFO, true);
             Translate.KwtQuit();
           }
 
           // if QA file is splitted into two files 
-          if (state == null && phio.GetRole() == PhioRole.QA) {
+          if (state == null && phio.GetRole() == KwtConst.Role.DST_CURR) {
             state = new State();
             state.SetStateFromDstCurr(progr);
           }

@@ -10,6 +10,16 @@ namespace Kwt
     /// <summary>
     /// Writes numbered, typed lines to the protocol file and can also show them in a dialog.
     /// </summary>
+    /// <summary>
+    /// The msgType numbering MessageHandler.Message reads.
+    /// </summary>
+    static class MessageType
+    {
+        public const int INFO = 0;
+        public const int WARNING = 1;
+        public const int ERROR = 2;
+    }
+
     static class MessageHandler
     {
         private static KwtTrace trace = KwtTrace.GetInstance("MessageHandler");

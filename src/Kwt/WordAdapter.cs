@@ -9,7 +9,7 @@ namespace Kwt
     /// <summary>
     /// Class that permits to work with Microsoft Word
     /// </summary>
-    class WordAdapter: EditorAdapter
+    partial class WordAdapter: EditorAdapter
     {
         #region FIELDS
 
