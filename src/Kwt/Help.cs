@@ -88,7 +88,7 @@ namespace Kwt
       {
         // Process.Start returns null when the shell reuses an existing viewer, so that result is
         // reported with a dialog.
-        if (Process.Start(helpFile) == null)
+        if (ShellStart (helpFile) == null)
           DialogFactory.OpenInfoDialog (NLS.Get ("HL_2"));
       }
       else
@@ -104,7 +104,7 @@ namespace Kwt
 
       try
       {
-        Process.Start(SAP_URL);
+        ShellStart (SAP_URL);
       }
       catch (Exception ex)
       {
@@ -117,15 +117,16 @@ namespace Kwt
 
     public static void KwtShow ()
     {
-      // A single worker is reused, so calling this while it is still busy makes RunWorkerAsync
-      // throw InvalidOperationException.
+      // A single worker is reused; a click while it is still busy is ignored, because
+      // RunWorkerAsync would throw InvalidOperationException.
       if (bw == null)
       {
         bw = new BackgroundWorker();
         bw.DoWork += DoWork;
       }
 
-      bw.RunWorkerAsync();
+      if (!bw.IsBusy)
+        bw.RunWorkerAsync();
     }
 
 
@@ -147,6 +148,23 @@ namespace Kwt
       Translate.KwtTellStatus (NLS.Get ("HL_13"));
       Thread.Sleep (1000);
       Translate.KwtTellStatus (NLS.Get ("WELCOME"));
+    }
+
+
+    /// <summary>
+    /// Hands a file or address to the system. Mono's shell execute gives up once the direct start
+    /// fails and never reaches xdg-open, so on Unix that case calls xdg-open itself.
+    /// </summary>
+    private static Process ShellStart (string target)
+    {
+      try
+      {
+        return Process.Start (target);
+      }
+      catch (Win32Exception) when (Environment.OSVersion.Platform == PlatformID.Unix)
+      {
+        return Process.Start ("xdg-open", "\"" + target + "\"");
+      }
     }
 
 

@@ -59,8 +59,9 @@ namespace Kwt {
       // ReadFile joins lines without their breaks, so a change that only moves line breaks or
       // changes line endings is not reported as a change.
       string checkContent = ReadFile(pathName);
-      // content is set only at the end of LoadData. Before that it is null, so this returns true
-      // for any readable file.
+      // content is set at the end of LoadData and after each own write (UpdateFileSize), so only a
+      // change made by someone else is reported. Before the first read it is null, so this returns
+      // true for any readable file.
       return !string.Equals(content, checkContent);
     } // IsChanged
 
@@ -253,7 +254,10 @@ namespace Kwt {
       // "00001234". Sizes above 99999999 simply print more digits.
       var str = size.ToString("00000000", CultureInfo.InvariantCulture);
 
-      return SetKxfItem("GLOBAL", "FILESIZE", str, kxfFile);
+      var ok = SetKxfItem("GLOBAL", "FILESIZE", str, kxfFile);
+      // Own writes end here, so IsChanged does not take them for a change on disk.
+      content = ReadFile(pathName);
+      return ok;
     } // UpdateFileSize
 
 

@@ -467,6 +467,10 @@ namespace Kwt
                     }
                 }
             }
+            else
+            {
+                MessageHandler.Message(NLS.Get("TR_13"), 2, true);
+            }
             return ret;
         }
 
@@ -521,6 +525,10 @@ namespace Kwt
                         }
                     }
                 }
+            }
+            else
+            {
+                MessageHandler.Message(NLS.Get("TR_13"), 2, true);
             }
             return ret;
         }
@@ -680,13 +688,13 @@ namespace Kwt
                         {
                             if (!exists)
                             {
-                                // When the copy fails, sameRemote is cleared and the transition
-                                // cancelled. The registration step below is still attempted.
+                                // When the copy fails, the transition is cancelled and sameRemote
+                                // is set, so the missing file is not registered.
                                 if (!FileCopy(srcFile, dstFile))
                                 {
                                     DialogFactory.OpenInfoDialog(NLS.Get("TR_31") + srcFile + " -> " + dstFile);
                                     ret[0] = false;
-                                    sameRemote = false;
+                                    sameRemote = true;
                                     loioEntry.CancelTransition();
                                 }
                                 else
@@ -1305,7 +1313,8 @@ namespace Kwt
                                         // KwtInsertComponent and passes the previous cancelled
                                         // flag and path forward. currentSeconds counts the
                                         // inserted components and is shown in the next prompt. A
-                                        // failed insert or a cancelled dialog ends the loop.
+                                        // failed insert or a cancelled dialog ends the loop, and
+                                        // KwtEndTransaction below still restarts the refresh timer.
                                         do
                                         {
                                             object[]? ret1 = KwtInsertComponent(kxfItem, confirmed, pKeyFilePath, documentKey);
@@ -1317,11 +1326,11 @@ namespace Kwt
                                             if (ret1 == null || !(bool)ret1![0])
                                             {
                                                 trace.Error(routine, "Insert component failt");
-                                                return ret;
+                                                break;
                                             }
                                             else if (confirmed)
                                             {
-                                                return ret;
+                                                break;
                                             }
                                             currentSeconds++;
                                             answer = System.Windows.Forms.MessageBox.Show(NLS.Get("TR_05") + pKeyFilePath + NLS.Get("TR_07") + currentSeconds.ToString() + ".\n" + NLS.Get("TR_04"), NLS.Get("HL_12"), System.Windows.Forms.MessageBoxButtons.YesNoCancel, System.Windows.Forms.MessageBoxIcon.Question);
@@ -1829,6 +1838,11 @@ namespace Kwt
                 {
                     if (DialogFactory.OpenConfirmDialog(NLS.Get("TR_91")))
                     {
+                        // Editors close without their close events being handled, then the quit
+                        // runs as usual.
+                        forceQuit = true;
+                        editorSlots!.CloseOpenedAppl();
+                        KwtQuit();
                         result = false;
                     }
                     else
