@@ -1,17 +1,67 @@
+using System.IO;
+using System.Linq;
+using System.Text;
 using System.Windows.Forms;
 using Xunit;
 
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 namespace Kwt.Tests
 {
+    /// <summary>The start job and the open-package job.</summary>
     public class StartTests
     {
         [Fact]
-        public void MainWindowBuilds()
+        public void MainWindowShowsEveryTextAndImage()
         {
-            var form = new FormKwt();
-            Assert.Equal("Translator", form.Text);
+            FormKwt form = Fixture.MainForm;
+            Fixture.Ui(() =>
+            {
+                var items = form.MainMenuStrip.Items.Cast<ToolStripItem>().ToList();
+                var strip = form.Controls.OfType<ToolStrip>().Where(t => !(t is MenuStrip) && !(t is StatusStrip)).Single();
+                Assert.StartsWith("Translator", form.Text);
+                Assert.NotNull(form.Icon);
+                Assert.All(items, i => Assert.DoesNotMatch(@"^(menu|cmd)(\.\d+)?$", i.Text));
+                Assert.All(strip.Items.OfType<ToolStripButton>(), b => Assert.NotNull(b.Image));
+                Assert.All(strip.Items.OfType<ToolStripButton>(), b => Assert.DoesNotMatch(@"^cmd\.\d+$", b.ToolTipText ?? b.Text));
+                Assert.NotEqual("WELCOME", form.Controls.OfType<StatusStrip>().Single().Items[0].Text);
+            });
+        }
+
+        [Fact]
+        public void OpenShowsTheTreeAndTouchesThePackage()
+        {
+            Assert.NotNull(Fixture.MainForm);
+            string path = Fixture.Package("DOC", "XML");
+            // The second document has no PROGRESS: its state comes from its DST_CURR phio.
+            string text = File.ReadAllText(path, Encoding.Default);
+            int second = text.IndexOf("[2]");
+            text = text.Substring(0, second) + text.Substring(second).Replace("PROGRESS=UNCHANGED" + System.Environment.NewLine, "").Replace("2STATE=UNCHANGED", "2STATE=MODIFIED");
+            File.WriteAllText(path, text, Encoding.Default);
+
+            Fixture.Ui(() => Translate.KwtOpen(path));
+
+            var package = ModelProvider.GetKxfItems().Single();
+            Assert.Equal(path, package.GetText());
+            var documents = Fixture.Documents();
+            Assert.Equal(new[] { "Dokument 1", "Dokument 2" }, documents.Select(d => d.GetText()));
+            Assert.Equal(new[] { "TOBETRANSLATED", "INPROGRESS" }, documents.Select(d => d.GetImage()));
+            var file = documents[0].GetChildren().Cast<KxfItem>().Single();
+            Assert.Equal(new[] { "doc1.doc", "PRIMARY" }, new[] { file.GetText(), file.GetImage() });
+            Assert.Equal(text, File.ReadAllText(Path.ChangeExtension(path, "BAK"), Encoding.Default));
+            Assert.Equal("TRUE", Fixture.Entry(path, "TRANS", "TOUCHED"));
+            Assert.NotEqual("00000000", Fixture.Entry(path, "GLOBAL", "FILESIZE"));
+        }
+
+        [Fact]
+        public void OpenRefusesAMissingPathAndAForeignPackage()
+        {
+            Assert.NotNull(Fixture.MainForm);
+            var shown = Fixture.Answering(() => Translate.KwtOpen("/nonexistent/package.kxf"), Fixture.Press(DialogResult.OK));
+            Assert.Equal(new[] { NLS.Get("TR_69") }, shown);
+
+            string path = Fixture.Package("DOC");
+            File.WriteAllText(path, File.ReadAllText(path).Replace("TRANSTYPE=GEN", "TRANSTYPE=TWB2"));
+            shown = Fixture.Answering(() => Translate.KwtOpen(path), Fixture.Press(DialogResult.OK), Fixture.Press(DialogResult.OK));
+            Assert.Equal(NLS.Get("TR_86"), shown.First());
         }
     }
 }

@@ -621,7 +621,7 @@ namespace Kwt {
           // if QA file is splitted into two files 
           if (state == null && phio.GetRole() == KwtConst.Role.DST_CURR) {
             state = new State();
-            state.SetStateFromDstCurr(progr);
+            state.SetStateFromDstCurr(phioState);
           }
           HasPrim = false;
           var filesTotal = GetNumberOfFiles(index, indexPhio);
