@@ -11,7 +11,7 @@ namespace Kwt.Tests
         public void MainWindowBuilds()
         {
             var form = new FormKwt();
-            Assert.Equal("Translator", form.Text);
+            Assert.Equal("Translator 7.6.007", form.Text);
         }
     }
 }
