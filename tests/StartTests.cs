@@ -17,7 +17,7 @@ namespace Kwt.Tests
             {
                 var items = form.MainMenuStrip.Items.Cast<ToolStripItem>().ToList();
                 var strip = form.Controls.OfType<ToolStrip>().Where(t => !(t is MenuStrip) && !(t is StatusStrip)).Single();
-                Assert.StartsWith("Translator", form.Text);
+                Assert.Equal("Translator " + KwtConst.APPL_RELEASE + KwtConst.APPL_VERSION, form.Text);
                 Assert.NotNull(form.Icon);
                 Assert.All(items, i => Assert.DoesNotMatch(@"^(menu|cmd)(\.\d+)?$", i.Text));
                 Assert.All(strip.Items.OfType<ToolStripButton>(), b => Assert.NotNull(b.Image));
