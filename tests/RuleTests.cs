@@ -1,0 +1,199 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+
+namespace Kwt.Tests
+{
+    /// <summary>The rules the package and menu jobs rest on.</summary>
+    public class RuleTests
+    {
+        [Theory]
+        [InlineData("UNCHANGED", "InProgress", true, "MODIFIED", "MODIFIED", "INPROGRESS")]
+        [InlineData("COMPLETE", "InProgress", true, "MODIFIED", "MODIFIED", "INPROGRESS")]
+        [InlineData("READONLY", "InProgress", true, "READONLY", "READONLY", "TRANSLATE")]
+        [InlineData("DUMMY", "InProgress", false, "DUMMY", "DUMMY", "TOBETRANSLATED")]
+        [InlineData("UNCHANGED", "Completed", true, "COMPLETE", "MODIFIED", "COMPLETED")]
+        [InlineData("MODIFIED_C_UNCHANGED_T", "Completed", true, "COMPLETE", "MODIFIED", "COMPLETED")]
+        [InlineData("OPENUNCHANGED_C_UNCHANGED_T", "Completed", false, "OPENUNCHANGED_C_UNCHANGED_T", "INCOMPLETE", "OPENED")]
+        [InlineData("MODIFIED", "ToBeTranslated", true, "UNCHANGED", "UNCHANGED", "TOBETRANSLATED")]
+        [InlineData("COMPLETE", "ToBeTranslated", true, "UNCHANGED", "UNCHANGED", "TOBETRANSLATED")]
+        [InlineData("OPENMODIFIED_C_OPENMODIFIED_T", "ToBeTranslated", false, "OPENMODIFIED_C_OPENMODIFIED_T", "INCOMPLETE", "OPENED")]
+        public void EachMarkMovesTheStateItMay(string from, string mark, bool moved, string progress, string dstState, string icon)
+        {
+            var state = new State();
+            state.InternalizeState(from);
+            bool result = mark == "InProgress" ? state.ChangedTransition()
+                : mark == "Completed" ? state.CompleteTransition() : state.UnchangedTransition();
+            var document = new LoioEntry("T", "XML", "G", "C", "1", 0, 0, 0, state, new List<PhioEntry>(), null);
+            Assert.Equal(new object[] { moved, progress, dstState, icon },
+                new object[] { result, state.ExternalizeState(), state.GetDstCurrState(), document.GetStateIcon() });
+        }
+
+        [Fact]
+        public void ReadOnlyOpenAndUnselectedDocumentsAreRefused()
+        {
+            string path = Fixture.Package("XML", "XML");
+            string text = File.ReadAllText(path, Encoding.Default);
+            File.WriteAllText(path, text.Substring(0, text.IndexOf("[2]")).Replace("PROGRESS=UNCHANGED", "PROGRESS=READONLY") + text.Substring(text.IndexOf("[2]")), Encoding.Default);
+            Fixture.Ui(() =>
+            {
+                Translate.KwtOpen(path);
+                Translate.GetDocuments()["LOIO2"].ContentEditTransition();
+            });
+            KxfItem readOnly = Jobs.Document(0), open = Jobs.Document(1);
+            Assert.Equal(new[] { "TRANSLATE", "OPENED" }, new[] { readOnly.GetImage(), open.GetImage() });
+
+            var marks = new Func<KxfItem, bool>[] { Translate.KwtMarkToBeTranslated, Translate.KwtMarkInProgress, Translate.KwtMarkCompleted };
+            foreach (var mark in marks)
+            {
+                Assert.Equal(new[] { NLS.Get("TR_8") }, Fixture.Answering(() => Assert.False(mark(readOnly)), Jobs.Ok));
+                Assert.Equal(new[] { NLS.Get("TR_9") }, Fixture.Answering(() => Assert.False(mark(open)), Jobs.Ok));
+                Assert.Equal(new[] { NLS.Get("TR_13") }, Fixture.Answering(() => Assert.False(mark(null)), Jobs.Ok));
+            }
+            var components = new Action<KxfItem>[]
+            {
+                d => Translate.KwtAssignTranslatedFile(d), d => Translate.KwtInsertComponent(d), d => Translate.KwtReplaceAllComponents(d),
+                d => Translate.KwtMarkComponentAsPrimary((KxfItem)d.GetChildren()[0]), d => Translate.KwtReplaceComponent((KxfItem)d.GetChildren()[0]),
+            };
+            foreach (var job in components)
+            {
+                Assert.Equal(new[] { NLS.Get("TR_3") }, Fixture.Answering(() => job(readOnly), Jobs.Ok));
+                Assert.Equal(new[] { NLS.Get("TR_4") }, Fixture.Answering(() => job(open), Jobs.Ok));
+            }
+            Assert.Equal("READONLY", Fixture.Entry(path, "1", "PROGRESS"));
+            Assert.Equal("OPENUNCHANGED_C_UNCHANGED_T", Fixture.Entry(path, "2", "PROGRESS"));
+        }
+
+        [Fact]
+        public void ExtensionPrimaryAndBakRules()
+        {
+            string path = Fixture.Open("XML");
+            string dir = Path.GetDirectoryName(path), dst = Path.Combine(dir, "DE", "1");
+            string x = Jobs.Write(Path.Combine(dir, "in", "x.txt"), "X"), y = Jobs.Write(Path.Combine(dir, "in", "y.txt"), "Y");
+
+            // The translated file must have the source's extension; the document goes back.
+            var shown = Fixture.Answering(() => Assert.False(Translate.KwtAssignTranslatedFile(Jobs.Document())), Fixture.Choose(x), Jobs.Ok);
+            Assert.Equal(NLS.Get("TR_67"), shown.Last());
+            Jobs.AssertState(path, "UNCHANGED", "UNCHANGED", "TOBETRANSLATED");
+            Assert.Equal("Translation text 1", File.ReadAllText(Path.Combine(dst, "doc1.xml")));
+
+            // The primary keeps its extension and is not deleted.
+            Fixture.Answering(() => Translate.KwtInsertComponent(Jobs.Document()), Fixture.Choose(x));
+            Assert.Equal(new[] { NLS.Get("TR_51") }, Fixture.Answering(() => Assert.False(Translate.KwtMarkComponentAsPrimary(Jobs.File("x.txt"))), Jobs.Ok));
+            Assert.Equal(NLS.Get("TR_51"), Fixture.Answering(() => Assert.False(Translate.KwtReplaceComponent(Jobs.File("doc1.xml"))), Fixture.Choose(y), Jobs.Ok).Last());
+            Assert.Equal(new[] { NLS.Get("TR_58") }, Fixture.Answering(() => Assert.False(Translate.KwtDeleteComponent(Jobs.File("doc1.xml"))), Jobs.Ok));
+            Assert.Equal(new[] { "doc1.xml PRIMARY", "x.txt INVISIBLE" }, Jobs.Files());
+
+            // BAK keeps the folder as it was before the first replace, once.
+            File.WriteAllText(Path.Combine(dst, "doc1.xml"), "Changed");
+            Fixture.Answering(() => Assert.True(Translate.KwtReplaceComponent(Jobs.File("x.txt"))), Fixture.Choose(y));
+            Assert.Equal(new[] { "doc1.xml PRIMARY", "y.txt INVISIBLE" }, Jobs.Files());
+            Assert.Equal(new[] { "doc1.xml", "y.txt" }, Directory.GetFiles(dst).Select(Path.GetFileName).OrderBy(n => n));
+            Assert.Equal(new[] { "doc1.xml", "x.txt" }, Directory.GetFiles(Path.Combine(dst, "BAK")).Select(Path.GetFileName).OrderBy(n => n));
+            Assert.Equal("Translation text 1", File.ReadAllText(Path.Combine(dst, "BAK", "doc1.xml")));
+        }
+
+        [Fact]
+        public void RecentFilesKeepFourSlotsWithoutDuplicatesAcrossTheSettings()
+        {
+            string[] lastFiles = { "LastFile1", "LastFile2", "LastFile3", "LastFile4" };
+            Jobs.KeepSettings(() =>
+            {
+                Jobs.ClearRecentFiles();
+                string[] opened = Enumerable.Range(0, 5).Select(i => Fixture.Open("XML")).ToArray();
+                Fixture.Ui(() => Translate.KwtOpen(opened[2]));
+                string[] expected = { opened[4], opened[3], opened[2], opened[1] };
+                Assert.Equal(expected, Translate.GetRecentFilesList());
+                Fixture.Ui(() => Translate.Quit(Keys.None));
+                Assert.Equal(expected, lastFiles.Select(n => WinRegistry.Get(n, "")));
+                Jobs.ClearRecentFiles();
+                Translate.KwtGetRegistrySettings();
+                Assert.Equal(expected, Translate.GetRecentFilesList());
+
+                // Empty slots are stored as "-" and read back empty.
+                Jobs.ClearRecentFiles();
+                string one = Fixture.Open("XML");
+                Fixture.Ui(() => Translate.Quit(Keys.None));
+                Assert.Equal(new[] { one, "-", "-", "-" }, lastFiles.Select(n => WinRegistry.Get(n, "")));
+                Jobs.ClearRecentFiles();
+                Translate.KwtGetRegistrySettings();
+                Assert.Equal(new[] { one, "", "", "" }, Translate.GetRecentFilesList());
+            });
+        }
+
+        [Fact]
+        public void QuitRefusesWhileAnEditorIsOpenAndTheForcedQuitEndsAfterAQuestion()
+        {
+            string path = Fixture.Open("XML");
+            string translation = Path.Combine(Path.GetDirectoryName(path), "DE", "1", "doc1.xml");
+            Jobs.ScriptEditor(translation);
+            Fixture.Ui(() => Assert.True(Translate.KwtTranslate(Jobs.Document())));
+            try
+            {
+                var shown = Fixture.Answering(() => Assert.True(Translate.Quit(Keys.None)), Jobs.Ok);
+                Assert.EndsWith("doc1.xml" + Environment.NewLine, shown.Single());
+                Assert.NotNull(Translate.GetDocuments());
+
+                Jobs.KeepSettings(() =>
+                {
+                    shown = Fixture.Answering(() => Assert.False(Translate.Quit(Keys.Shift)), Jobs.Yes, Jobs.Ok);
+                    Assert.Equal(new[] { NLS.Get("TR_91"), NLS.Get("ED_8") }, shown);
+                });
+                Assert.True(Translate.forceQuit);
+                Assert.Null(Translate.GetDocuments());
+                Assert.StartsWith(NLS.Get("MH_1"), File.ReadAllLines(Path.Combine(Path.GetDirectoryName(path), "Protocol.txt")).Last());
+            }
+            finally
+            {
+                Translate.forceQuit = false;
+                Jobs.CloseScriptEditor(translation);
+            }
+        }
+
+        [Fact]
+        public void HelpMenuAboutTraceStatusAnimationAndTheWebPageFailure()
+        {
+            FormKwt form = Fixture.MainForm;
+            string about = Fixture.Answering(() => DialogFactory.OpenAboutDialog(), Jobs.Ok).Single();
+            Assert.All(Enumerable.Range(1, 6), i => Assert.Contains(NLS.Get("ABOUT_DLG_MSG" + i), about));
+
+            StatusStrip strip = form.Controls.OfType<StatusStrip>().Single();
+            ToolStripItem status = strip.Items[0];
+            bool before = Translate.KwtIsTraceMode();
+            foreach (bool on in new[] { !before, before })
+            {
+                Fixture.Ui(() => form.traceMenuItem.PerformClick());
+                Assert.Equal(on, Translate.KwtIsTraceMode());
+                Fixture.Ui(() => Assert.Equal(new object[] { on, NLS.Get(on ? "UI_51" : "UI_52") }, new object[] { form.traceMenuItem.Checked, status.Text }));
+            }
+
+            // A mouse click on the status bar (PerformClick does not reach ItemClicked in Mono); a
+            // second click while the animation runs is ignored.
+            var at = new MouseEventArgs(MouseButtons.Left, 1, status.Bounds.X + 5, status.Bounds.Y + 5, 0);
+            Fixture.Ui(() =>
+            {
+                foreach (string mouse in new[] { "OnMouseMove", "OnMouseDown", "OnMouseUp", "OnMouseDown", "OnMouseUp" })
+                {
+                    typeof(Control).GetMethod(mouse, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(strip, new object[] { at });
+                }
+            });
+            var seen = new List<string>();
+            Jobs.WaitFor(() =>
+            {
+                Fixture.Ui(() => { if (seen.LastOrDefault() != status.Text) seen.Add(status.Text); });
+                return seen.Last() == NLS.Get("WELCOME");
+            });
+            Assert.Equal(new[] { NLS.Get("HL_13"), NLS.Get("WELCOME") }, seen.Skip(seen.Count - 2));
+            Assert.StartsWith(seen[seen.Count - 3], NLS.Get("HL_12"));
+
+            string empty = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "kwt-" + Guid.NewGuid().ToString("N"))).FullName;
+            Jobs.WithPath(empty, () => Assert.Equal(new[] { NLS.Get("HL_10") }, Fixture.Answering(() => Help.KwtSapOnTheWorldWideWeb(), Jobs.Ok)));
+        }
+    }
+}
