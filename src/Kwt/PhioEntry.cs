@@ -115,8 +115,8 @@ namespace Kwt
         }
 
         /// <summary>
-        /// An existing DESCRIPTION is updated and written through. A new one is only added in
-        /// memory and true is returned without writing.
+        /// An existing DESCRIPTION is updated, a missing one is added; either way the properties
+        /// are written through, into a new property section when the phio has none.
         /// </summary>
         public bool SetTitle(string loio, string pTitle)
         {
@@ -137,6 +137,7 @@ namespace Kwt
                 }
             }
             properties.Add(new Property("DESCRIPTION", pTitle, string.Empty));
+            ok = this.kxfFile.WritePhioProperties(loio, phio, properties);
             trace.Debug(methodName, "Title: '" + title + "'");
             trace.Path(methodName, "<-");
             return ok;
