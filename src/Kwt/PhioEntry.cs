@@ -96,20 +96,21 @@ namespace Kwt
         }
 
         /// <summary>
-        /// An empty title falls back to the DESCRIPTION property, then to an empty string.
+        /// A non-empty DESCRIPTION property, where SetTitle stores the title, comes first; then the
+        /// title read with the phio, then an empty string.
         /// </summary>
         public string GetTitle()
         {
-            if (!String.IsNullOrEmpty(title))
-            {
-                return title;
-            }
             foreach(Property prop in properties)
             {
-                if (prop.GetName() == "DESCRIPTION")
+                if (prop.GetName() == "DESCRIPTION" && !String.IsNullOrEmpty(prop.GetValue()))
                 {
                     return prop.GetValue();
                 }
+            }
+            if (!String.IsNullOrEmpty(title))
+            {
+                return title;
             }
             return string.Empty;
         }
