@@ -24,6 +24,7 @@ namespace Kwt.Tests
                 {
                     // Blanked, so only a re-texting fills them again. A culture set on the UI
                     // thread lasts for one Fixture call, so the checks run in the same one.
+                    string english = NLS.Get("menu");
                     form.MainMenuStrip.Items[0].Text = string.Empty;
                     form.translateTitleForm.Text = string.Empty;
                     FormKwt.SetStatusText(string.Empty);
@@ -31,6 +32,7 @@ namespace Kwt.Tests
 
                     Assert.Equal("de-DE", Thread.CurrentThread.CurrentUICulture.Name);
                     Assert.Equal(NLS.Get("menu"), form.MainMenuStrip.Items[0].Text);
+                    Assert.NotEqual(english, form.MainMenuStrip.Items[0].Text);
                     Assert.Equal(NLS.Get("WELCOME"), form.Controls.OfType<StatusStrip>().Single().Items[0].Text);
                     Assert.Equal(NLS.Get("UI_7"), form.translateTitleForm.Text);
                     Assert.Equal(NLS.Get("UI_1"), form.optionsForm.Text);
