@@ -96,27 +96,28 @@ namespace Kwt
         }
 
         /// <summary>
-        /// An empty title falls back to the DESCRIPTION property, then to an empty string.
+        /// A non-empty DESCRIPTION property, where SetTitle stores the title, comes first; then the
+        /// title read with the phio, then an empty string.
         /// </summary>
         public string GetTitle()
         {
-            if (!String.IsNullOrEmpty(title))
-            {
-                return title;
-            }
             foreach(Property prop in properties)
             {
-                if (prop.GetName() == "DESCRIPTION")
+                if (prop.GetName() == "DESCRIPTION" && !String.IsNullOrEmpty(prop.GetValue()))
                 {
                     return prop.GetValue();
                 }
+            }
+            if (!String.IsNullOrEmpty(title))
+            {
+                return title;
             }
             return string.Empty;
         }
 
         /// <summary>
-        /// An existing DESCRIPTION is updated and written through. A new one is only added in
-        /// memory and true is returned without writing.
+        /// An existing DESCRIPTION is updated, a missing one is added; either way the properties
+        /// are written through, into a new property section when the phio has none.
         /// </summary>
         public bool SetTitle(string loio, string pTitle)
         {
@@ -137,6 +138,7 @@ namespace Kwt
                 }
             }
             properties.Add(new Property("DESCRIPTION", pTitle, string.Empty));
+            ok = this.kxfFile.WritePhioProperties(loio, phio, properties);
             trace.Debug(methodName, "Title: '" + title + "'");
             trace.Path(methodName, "<-");
             return ok;
