@@ -9,7 +9,7 @@ namespace Kwt
     /// <summary>
     /// Class that permits to work with Microsoft Word
     /// </summary>
-    partial class WordAdapter: EditorAdapter
+    class WordAdapter: EditorAdapter
     {
         #region FIELDS
 
@@ -75,7 +75,61 @@ namespace Kwt
 
         #region METHODS
 
+        public WordAdapter(Listener pListener) : base(pListener)
+        {
+        }
+
         #region Public methods
+
+        /// <summary>
+        /// Starts Word and opens the source document (read-only) and the destination document
+        /// side by side
+        /// </summary>
+        /// <param name="original">Source document</param>
+        /// <param name="translation">Destination document</param>
+        /// <returns>True if both documents are opened, false otherwise</returns>
+        public override bool Open(string original, string translation)
+        {
+            const string METH_OPEN = "Open";
+
+            try
+            {
+                object fileName_object;
+                object readOnly_object;
+                object missing_object = Type.Missing;
+
+                this.oWord = (Microsoft.Office.Interop.Word.Application)Microsoft.VisualBasic.Interaction.CreateObject("Word.Application");
+                this.oWord.Visible = true;
+
+                // The handlers are attached before opening, so no save or close is missed.
+                this.oWord.DocumentBeforeClose += new ApplicationEvents4_DocumentBeforeCloseEventHandler(this.onWord_DocumentBeforeClose);
+                this.oWord.DocumentBeforeSave  += new ApplicationEvents4_DocumentBeforeSaveEventHandler(this.onWord_DocumentBeforeSave);
+
+                this.oW_Docs = this.oWord.Documents;
+
+                fileName_object = original;
+                readOnly_object = true;
+                this.oW_Src = this.oW_Docs.Open(ref fileName_object, ref missing_object, ref readOnly_object);
+
+                fileName_object = translation;
+                readOnly_object = false;
+                this.oW_Dst = this.oW_Docs.Open(ref fileName_object, ref missing_object, ref readOnly_object);
+
+                // Source and destination are shown side by side
+                this.oWord.Windows.Arrange(ref missing_object);
+
+                this.isOpened       = true;
+                this.IsStill_opened = true;
+            }
+            catch (Exception e)
+            {
+                this.isOpened = false;
+                this.trace.TraceThrowable(METH_OPEN, e);
+            }
+
+            return this.isOpened;
+        }
+
 
         /// <summary>
         /// Closes (if the editor is still running) the Word application properly
