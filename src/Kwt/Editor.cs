@@ -49,14 +49,6 @@ namespace Kwt
 
 
 
-    /// <summary>
-    /// The finalizer frees its slot, so a dropped Editor can still clear a slot on the GC thread.
-    /// </summary>
-    ~Editor ()
-    {
-      editorSlots.EditorSlotOnClose (number);
-    }
-
     public Editor (EditorSlots pEditorSlots, int pNumber)
     {
       editorSlots = pEditorSlots;

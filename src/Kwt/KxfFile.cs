@@ -59,8 +59,8 @@ namespace Kwt {
       // ReadFile joins lines without their breaks, so a change that only moves line breaks or
       // changes line endings is not reported as a change.
       string checkContent = ReadFile(pathName);
-      // content is set only at the end of LoadData. Before that it is null, so this returns true
-      // for any readable file.
+      // content is set at the end of LoadData and after each UpdateFileSize. Before either it is
+      // null, so this returns true for any readable file.
       return !string.Equals(content, checkContent);
     } // IsChanged
 
@@ -253,7 +253,10 @@ namespace Kwt {
       // "00001234". Sizes above 99999999 simply print more digits.
       var str = size.ToString("00000000", CultureInfo.InvariantCulture);
 
-      return SetKxfItem("GLOBAL", "FILESIZE", str, kxfFile);
+      var ok = SetKxfItem("GLOBAL", "FILESIZE", str, kxfFile);
+      // The program's own writes end here, so only a change from outside counts for IsChanged.
+      content = ReadFile(pathName);
+      return ok;
     } // UpdateFileSize
 
 
