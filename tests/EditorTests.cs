@@ -35,6 +35,23 @@ namespace Kwt.Tests
         }
 
         [Fact]
+        public void AnXmlDocumentGoesToTheShell()
+        {
+            Assert.NotNull(Fixture.MainForm);
+            string kxf = Fixture.Open("XML");
+            string bin = Path.Combine(Path.GetDirectoryName(kxf), "bin");
+            string log = Path.Combine(bin, "opened");
+            Directory.CreateDirectory(bin);
+            Jobs.Executable(Path.Combine(bin, "xdg-open"), "#!/bin/sh\necho \"$1\" >> '" + log + "'\n");
+
+            Jobs.WithPath(bin + ":" + Environment.GetEnvironmentVariable("PATH"), () =>
+                Fixture.Ui(() => Assert.True(Translate.KwtTranslate(Fixture.Documents()[0]))));
+
+            Jobs.WaitFor(() => File.Exists(log));
+            Assert.EndsWith("doc1.xml", File.ReadAllText(log).Trim());
+        }
+
+        [Fact]
         public void ReadOnlyOpenOrMissingDocumentsAndAFourthEditorAreRefused()
         {
             Assert.NotNull(Fixture.MainForm);

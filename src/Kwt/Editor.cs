@@ -171,7 +171,7 @@ namespace Kwt
       p.StartInfo = info;
       try
       {
-        p.Start();
+        p = Utils.ShellStart(info);
         if (p != null) 
           pid = p.Id;
       }

@@ -88,7 +88,7 @@ namespace Kwt
       {
         // Process.Start returns null when the shell reuses an existing viewer, so that result is
         // reported with a dialog.
-        if (ShellStart (helpFile) == null)
+        if (Utils.ShellStart (new ProcessStartInfo (helpFile)) == null)
           DialogFactory.OpenInfoDialog (NLS.Get ("HL_2"));
       }
       else
@@ -104,7 +104,7 @@ namespace Kwt
 
       try
       {
-        ShellStart (SAP_URL);
+        Utils.ShellStart (new ProcessStartInfo (SAP_URL));
       }
       catch (Exception ex)
       {
@@ -148,23 +148,6 @@ namespace Kwt
       Translate.KwtTellStatus (NLS.Get ("HL_13"));
       Thread.Sleep (1000);
       Translate.KwtTellStatus (NLS.Get ("WELCOME"));
-    }
-
-
-    /// <summary>
-    /// Hands a file or address to the system. Mono's shell execute gives up once the direct start
-    /// fails and never reaches xdg-open, so on Unix that case calls xdg-open itself.
-    /// </summary>
-    private static Process ShellStart (string target)
-    {
-      try
-      {
-        return Process.Start (target);
-      }
-      catch (Win32Exception) when (Environment.OSVersion.Platform == PlatformID.Unix)
-      {
-        return Process.Start ("xdg-open", "\"" + target + "\"");
-      }
     }
 
 

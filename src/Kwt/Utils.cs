@@ -1,4 +1,6 @@
 using System;
+using System.ComponentModel;
+using System.Diagnostics;
 using System.Windows.Forms;
 using System.IO;
 
@@ -35,6 +37,22 @@ namespace Kwt
                 path = FileConcatenate(path, fileName);
             }
             return path;
+        }
+
+        /// <summary>
+        /// Hands a file or address to the system. Mono's shell execute gives up once the direct start
+        /// fails and never reaches xdg-open, so on Unix that case calls xdg-open itself.
+        /// </summary>
+        public static Process ShellStart(ProcessStartInfo info)
+        {
+            try
+            {
+                return Process.Start(info);
+            }
+            catch (Win32Exception) when (Environment.OSVersion.Platform == PlatformID.Unix)
+            {
+                return Process.Start("xdg-open", "\"" + info.FileName + "\"");
+            }
         }
     }
 }
