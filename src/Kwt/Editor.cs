@@ -167,8 +167,6 @@ namespace Kwt
       info.UseShellExecute = true;
       info.ErrorDialog = true;
 
-      p = new Process();
-      p.StartInfo = info;
       try
       {
         p = Utils.ShellStart(info);
