@@ -42,13 +42,14 @@ namespace Kwt.Tests
             string bin = Path.Combine(Path.GetDirectoryName(kxf), "bin");
             string log = Path.Combine(bin, "opened");
             Directory.CreateDirectory(bin);
-            Jobs.Executable(Path.Combine(bin, "xdg-open"), "#!/bin/sh\necho \"$1\" >> '" + log + "'\n");
+            // xdg-open takes the path as it is, without MONO_IOMAP: it must be the file's own path.
+            Jobs.Executable(Path.Combine(bin, "xdg-open"), "#!/bin/sh\nprintf '%s\\n' \"$1\" >> '" + log + "'\n");
 
             Jobs.WithPath(bin + ":" + Environment.GetEnvironmentVariable("PATH"), () =>
                 Fixture.Ui(() => Assert.True(Translate.KwtTranslate(Fixture.Documents()[0]))));
 
             Jobs.WaitFor(() => File.Exists(log));
-            Assert.EndsWith("doc1.xml", File.ReadAllText(log).Trim());
+            Assert.Equal(Path.Combine(Path.GetDirectoryName(kxf), "DE", "1", "doc1.xml"), File.ReadAllText(log).Trim());
         }
 
         [Fact]

@@ -54,8 +54,8 @@ namespace Kwt.Tests
             {
                 Assert.Equal(new[] { NLS.Get("TR_8") }, Fixture.Answering(() => Assert.False(mark(readOnly)), Jobs.Ok));
                 Assert.Equal(new[] { NLS.Get("TR_9") }, Fixture.Answering(() => Assert.False(mark(open)), Jobs.Ok));
-                Assert.Equal(new[] { NLS.Get("TR_13") }, Fixture.Answering(() => Assert.False(mark(null)), Jobs.Ok));
             }
+            Assert.Equal(new[] { NLS.Get("TR_13") }, Fixture.Answering(() => Assert.False(Translate.KwtMarkInProgress(null)), Jobs.Ok));
             var components = new Action<KxfItem>[]
             {
                 d => Translate.KwtAssignTranslatedFile(d), d => Translate.KwtInsertComponent(d), d => Translate.KwtReplaceAllComponents(d),

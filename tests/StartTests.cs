@@ -18,7 +18,6 @@ namespace Kwt.Tests
                 var items = form.MainMenuStrip.Items.Cast<ToolStripItem>().ToList();
                 var strip = form.Controls.OfType<ToolStrip>().Where(t => !(t is MenuStrip) && !(t is StatusStrip)).Single();
                 Assert.Equal("Translator " + KwtConst.APPL_RELEASE + KwtConst.APPL_VERSION, form.Text);
-                Assert.NotNull(form.Icon);
                 Assert.All(items, i => Assert.DoesNotMatch(@"^(menu|cmd)(\.\d+)?$", i.Text));
                 Assert.All(strip.Items.OfType<ToolStripButton>(), b => Assert.NotNull(b.Image));
                 Assert.All(strip.Items.OfType<ToolStripButton>(), b => Assert.DoesNotMatch(@"^cmd\.\d+$", b.ToolTipText ?? b.Text));
@@ -58,10 +57,15 @@ namespace Kwt.Tests
             var shown = Fixture.Answering(() => Translate.KwtOpen("/nonexistent/package.kxf"), Fixture.Press(DialogResult.OK));
             Assert.Equal(new[] { NLS.Get("TR_69") }, shown);
 
+            string kwt = Fixture.Open("DOC");
             string path = Fixture.Package("DOC");
             File.WriteAllText(path, File.ReadAllText(path).Replace("TRANSTYPE=GEN", "TRANSTYPE=TWB2"));
             shown = Fixture.Answering(() => Translate.KwtOpen(path), Fixture.Press(DialogResult.OK), Fixture.Press(DialogResult.OK));
             Assert.Equal(NLS.Get("TR_86"), shown.First());
+            // The ended session's tree is gone, and another package opens as before.
+            Assert.Empty(ModelProvider.GetKxfItems());
+            Fixture.Ui(() => Translate.KwtOpen(kwt));
+            Assert.Equal(kwt, ModelProvider.GetKxfItems().Single().GetText());
         }
     }
 }

@@ -167,9 +167,11 @@ namespace Kwt
       info.UseShellExecute = true;
       info.ErrorDialog = true;
 
+      p = new Process();
+      p.StartInfo = info;
       try
       {
-        p = Utils.ShellStart(info);
+        Utils.ShellStart(ref p);
         if (p != null) 
           pid = p.Id;
       }

@@ -8,9 +8,6 @@ using System.Windows.Forms;
 namespace Kwt
 {
     /// <summary>
-    /// Writes numbered, typed lines to the protocol file and can also show them in a dialog.
-    /// </summary>
-    /// <summary>
     /// The msgType numbering MessageHandler.Message reads.
     /// </summary>
     static class MessageType
@@ -20,6 +17,9 @@ namespace Kwt
         public const int ERROR = 2;
     }
 
+    /// <summary>
+    /// Writes numbered, typed lines to the protocol file and can also show them in a dialog.
+    /// </summary>
     static class MessageHandler
     {
         private static KwtTrace trace = KwtTrace.GetInstance("MessageHandler");

@@ -17,17 +17,18 @@ namespace Kwt
         }
 
         /// <summary>
-        /// A null file keeps the previous tree. Otherwise the tree is rebuilt as a single package
-        /// whose children are one node per loio, each with its files.
+        /// A null file, as after a failed load or an ended session, leaves the tree empty. Otherwise
+        /// the tree is rebuilt as a single package whose children are one node per loio, each with
+        /// its files.
         /// </summary>
         public static List<KxfItem> Load(KxfFile kxfFile)
         {
+            items = new List<KxfItem>();
             if (kxfFile == null)
             {
                 return items;
             }
 
-            items = new List<KxfItem>();
             KxfItem package = new KxfPackage(
                 true,
                 "OPENED",

@@ -228,8 +228,8 @@ namespace Kwt
                         }
                     }
                 }
-                // If loading fails, kxfFile is cleared, but ModelProvider.Load below is still
-                // reached with null.
+                // If loading fails, kxfFile is cleared, and ModelProvider.Load below empties the
+                // tree.
                 if (!kxfFile.LoadData())
                 {
                     kxfFile = null;
@@ -238,7 +238,7 @@ namespace Kwt
                 {
                     SetEditorSlots(new EditorSlots());
                     // A package that is not a KWT package ends the session through KwtQuit, and
-                    // the model is not loaded.
+                    // ModelProvider.Load below empties the tree.
                     if (kxfFile.IsKwtPackage())
                     {
                         if (kxfFile.IsTradosPackage())
@@ -254,7 +254,6 @@ namespace Kwt
                     {
                         MessageHandler.Message(NLS.Get("TR_86"), 1, true);
                         KwtQuit();
-                        return;
                     }
                 }
             }
@@ -467,10 +466,6 @@ namespace Kwt
                     }
                 }
             }
-            else
-            {
-                MessageHandler.Message(NLS.Get("TR_13"), 2, true);
-            }
             return ret;
         }
 
@@ -525,10 +520,6 @@ namespace Kwt
                         }
                     }
                 }
-            }
-            else
-            {
-                MessageHandler.Message(NLS.Get("TR_13"), 2, true);
             }
             return ret;
         }

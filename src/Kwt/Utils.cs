@@ -40,19 +40,32 @@ namespace Kwt
         }
 
         /// <summary>
-        /// Hands a file or address to the system. Mono's shell execute gives up once the direct start
-        /// fails and never reaches xdg-open, so on Unix that case calls xdg-open itself.
+        /// Starts p through the shell and returns what Start returns. Mono's shell execute gives up
+        /// once the direct start fails and never reaches xdg-open, so on Unix that case hands the
+        /// file, its backslashes turned into slashes, to xdg-open, whose process p then holds.
         /// </summary>
-        public static Process ShellStart(ProcessStartInfo info)
+        public static bool ShellStart(ref Process p)
         {
             try
             {
-                return Process.Start(info);
+                return p.Start();
             }
             catch (Win32Exception) when (Environment.OSVersion.Platform == PlatformID.Unix)
             {
-                return Process.Start("xdg-open", "\"" + info.FileName + "\"");
+                p = Process.Start("xdg-open", "\"" + p.StartInfo.FileName.Replace('\\', '/') + "\"");
+                return true;
             }
+        }
+
+        /// <summary>
+        /// Hands a file or address to the system as Process.Start does: null when the shell starts
+        /// no new process.
+        /// </summary>
+        public static Process ShellStart(ProcessStartInfo info)
+        {
+            Process p = new Process();
+            p.StartInfo = info;
+            return ShellStart(ref p) ? p : null;
         }
     }
 }
