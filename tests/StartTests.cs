@@ -60,8 +60,12 @@ namespace Kwt.Tests
             string kwt = Fixture.Open("DOC");
             string path = Fixture.Package("DOC");
             File.WriteAllText(path, File.ReadAllText(path).Replace("TRANSTYPE=GEN", "TRANSTYPE=TWB2"));
+            TreeView tree = Fixture.MainForm.Controls.OfType<TreeView>().Single();
+            Fixture.Ui(() => { FormKwt.UpdateTreeView(); tree.SelectedNode = tree.Nodes[0].Nodes[0]; });
             shown = Fixture.Answering(() => Translate.KwtOpen(path), Fixture.Press(DialogResult.OK), Fixture.Press(DialogResult.OK));
             Assert.Equal(NLS.Get("TR_86"), shown.First());
+            // A refill leaves no row of the old tree selected.
+            Fixture.Ui(() => { FormKwt.UpdateTreeView(); Assert.Null(tree.SelectedNode); });
             // The ended session's tree is gone, and another package opens as before.
             Assert.Empty(ModelProvider.GetKxfItems());
             Fixture.Ui(() => Translate.KwtOpen(kwt));

@@ -1271,6 +1271,8 @@ namespace Kwt
             treeView.SelectedImageIndex = 0;
             treeView.BeginUpdate();
             treeView.Nodes.Clear();
+            // Mono keeps a removed child node selected after Clear; drop it as Windows does.
+            treeView.SelectedNode = null;
 
             TreeNode node;
 
