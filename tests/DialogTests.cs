@@ -72,7 +72,12 @@ namespace Kwt.Tests
         public void TranslateTitleStoresTheNewTitleInThePackageAndTheTree()
         {
             Assert.NotNull(Fixture.MainForm);
-            string path = Fixture.Open("DOC");
+            // The second document was saved while its title was open, after a copy change.
+            string path = Fixture.Package("DOC", "DOC");
+            string text = File.ReadAllText(path, Encoding.Default);
+            int second = text.IndexOf("[2]");
+            File.WriteAllText(path, text.Substring(0, second) + text.Substring(second).Replace("PROGRESS=UNCHANGED", "PROGRESS=MODIFIED_C_OPENUNCHANGED_T"), Encoding.Default);
+            Fixture.Ui(() => Translate.KwtOpen(path));
             string shown = null;
             Fixture.Answering(() => Translate.KwtTranslateTitle(Fixture.Documents()[0]), f =>
             {
@@ -87,6 +92,19 @@ namespace Kwt.Tests
             Assert.Equal(new[] { "1", "DESCRIPTION", "Neuer Titel" },
                 new[] { "COUNT", "1NAME", "1VALUE" }.Select(k => Fixture.Entry(path, section, k)));
             Assert.Equal("UNCHANGED_C_MODIFIED_T", Fixture.Entry(path, "1", "PROGRESS"));
+            bool open = false;
+            Fixture.Answering(() => Translate.KwtTranslateTitle(Fixture.Documents()[0]), f =>
+            {
+                open = Translate.GetDocuments()["LOIO1"].GetStatus().IsOpen();
+                f.DialogResult = DialogResult.Cancel;
+            });
+            Assert.True(open);
+            Fixture.Answering(() => Translate.KwtTranslateTitle(Fixture.Documents()[1]), f =>
+            {
+                ((FormTranslateTitle)f).NewTitle = "Zweiter Titel";
+                f.AcceptButton.PerformClick();
+            });
+            Assert.Equal("MODIFIED", Fixture.Entry(path, "2", "PROGRESS"));
             Fixture.Ui(() => Translate.KwtOpen(path));
             Assert.Equal("Neuer Titel", Fixture.Documents()[0].GetText());
         }

@@ -38,18 +38,29 @@ namespace Kwt.Tests
         public void AnXmlDocumentGoesToTheShell()
         {
             Assert.NotNull(Fixture.MainForm);
-            string kxf = Fixture.Open("XML");
+            // An HTM document edited as THTM goes to the shell through the note pad start.
+            string kxf = Fixture.Package("XML", "HTM", "XML");
+            File.WriteAllText(kxf, File.ReadAllText(kxf, Encoding.Default).Replace("PROCESS=HTM", "PROCESS=THTM"), Encoding.Default);
+            Fixture.Ui(() => Translate.KwtOpen(kxf));
             string bin = Path.Combine(Path.GetDirectoryName(kxf), "bin");
             string log = Path.Combine(bin, "opened");
             Directory.CreateDirectory(bin);
             // xdg-open takes the path as it is, without MONO_IOMAP: it must be the file's own path.
             Jobs.Executable(Path.Combine(bin, "xdg-open"), "#!/bin/sh\nprintf '%s\\n' \"$1\" >> '" + log + "'\n");
 
+            var shown = new System.Collections.Generic.List<string>();
             Jobs.WithPath(bin + ":" + Environment.GetEnvironmentVariable("PATH"), () =>
-                Fixture.Ui(() => Assert.True(Translate.KwtTranslate(Fixture.Documents()[0]))));
+                shown = Fixture.Answering(() => Assert.True(Translate.KwtTranslate(Fixture.Documents()[0]) && Translate.KwtTranslate(Fixture.Documents()[1]))));
+            Assert.Empty(shown);
 
-            Jobs.WaitFor(() => File.Exists(log));
-            Assert.Equal(Path.Combine(Path.GetDirectoryName(kxf), "DE", "1", "doc1.xml"), File.ReadAllText(log).Trim());
+            Jobs.WaitFor(() => File.Exists(log) && File.ReadAllLines(log).Length == 2);
+            Assert.Equal(new[] { Path.Combine(Path.GetDirectoryName(kxf), "DE", "1", "doc1.xml"), Path.Combine(Path.GetDirectoryName(kxf), "DE", "2", "doc2.htm") },
+                File.ReadAllLines(log).OrderBy(l => l));
+
+            // Without any shell program the start fails and is told, and the document stays closed.
+            Jobs.WithPath(Path.Combine(bin, "none"), () => shown = Fixture.Answering(() => Assert.False(Translate.KwtTranslate(Fixture.Documents()[2])), Jobs.Ok));
+            Assert.Equal(new[] { NLS.Get("ED_5") }, shown);
+            Assert.Equal("TOBETRANSLATED", Fixture.Documents()[2].GetImage());
         }
 
         [Fact]

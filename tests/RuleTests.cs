@@ -60,6 +60,7 @@ namespace Kwt.Tests
             {
                 d => Translate.KwtAssignTranslatedFile(d), d => Translate.KwtInsertComponent(d), d => Translate.KwtReplaceAllComponents(d),
                 d => Translate.KwtMarkComponentAsPrimary((KxfItem)d.GetChildren()[0]), d => Translate.KwtReplaceComponent((KxfItem)d.GetChildren()[0]),
+                d => Translate.KwtDeleteComponent((KxfItem)d.GetChildren()[0]),
             };
             foreach (var job in components)
             {
@@ -140,19 +141,25 @@ namespace Kwt.Tests
                 Assert.EndsWith("doc1.xml" + Environment.NewLine, shown.Single());
                 Assert.NotNull(Translate.GetDocuments());
 
+                // The translator closes the editor when asked, so its saved translation counts.
                 Jobs.KeepSettings(() =>
                 {
-                    shown = Fixture.Answering(() => Assert.False(Translate.Quit(Keys.Shift)), Jobs.Yes, Jobs.Ok);
+                    shown = Fixture.Answering(() => Assert.False(Translate.Quit(Keys.Shift)), Jobs.Yes, f =>
+                    {
+                        Jobs.CloseScriptEditor(translation);
+                        f.DialogResult = DialogResult.OK;
+                    });
                     Assert.Equal(new[] { NLS.Get("TR_91"), NLS.Get("ED_8") }, shown);
                 });
                 Assert.True(Translate.forceQuit);
                 Assert.Null(Translate.GetDocuments());
+                Assert.Equal("MODIFIED_C_UNCHANGED_T", Fixture.Entry(path, "1", "PROGRESS"));
                 Assert.StartsWith(NLS.Get("MH_1"), File.ReadAllLines(Path.Combine(Path.GetDirectoryName(path), "Protocol.txt")).Last());
             }
             finally
             {
                 Translate.forceQuit = false;
-                Jobs.CloseScriptEditor(translation);
+                File.Delete(translation + ".done");
             }
         }
 

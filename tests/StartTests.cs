@@ -29,11 +29,13 @@ namespace Kwt.Tests
         public void OpenShowsTheTreeAndTouchesThePackage()
         {
             Assert.NotNull(Fixture.MainForm);
-            string path = Fixture.Package("DOC", "XML");
-            // The second document has no PROGRESS: its state comes from its DST_CURR phio.
+            string path = Fixture.Package("DOC", "XML", "XML");
+            // The second document has no PROGRESS: its state comes from its DST_CURR phio. The
+            // third has only earlier source phios, so it shows without files.
             string text = File.ReadAllText(path, Encoding.Default);
-            int second = text.IndexOf("[2]");
-            text = text.Substring(0, second) + text.Substring(second).Replace("PROGRESS=UNCHANGED" + System.Environment.NewLine, "").Replace("2STATE=UNCHANGED", "2STATE=MODIFIED");
+            int second = text.IndexOf("[2]"), third = text.IndexOf("[3]");
+            text = text.Substring(0, second) + text.Substring(second, third - second).Replace("PROGRESS=UNCHANGED" + System.Environment.NewLine, "").Replace("2STATE=UNCHANGED", "2STATE=MODIFIED")
+                + text.Substring(third).Replace("SRC_CURR", "SRC_PREV").Replace("DST_CURR", "SRC_PREV");
             File.WriteAllText(path, text, Encoding.Default);
 
             Fixture.Ui(() => Translate.KwtOpen(path));
@@ -41,8 +43,11 @@ namespace Kwt.Tests
             var package = ModelProvider.GetKxfItems().Single();
             Assert.Equal(path, package.GetText());
             var documents = Fixture.Documents();
-            Assert.Equal(new[] { "Dokument 1", "Dokument 2" }, documents.Select(d => d.GetText()));
-            Assert.Equal(new[] { "TOBETRANSLATED", "INPROGRESS" }, documents.Select(d => d.GetImage()));
+            Assert.Equal(new[] { "Dokument 1", "Dokument 2", null }, documents.Select(d => d.GetText()));
+            Assert.Equal(new[] { "TOBETRANSLATED", "INPROGRESS", "TOBETRANSLATED" }, documents.Select(d => d.GetImage()));
+            Assert.Empty(documents[2].GetChildren());
+            TreeView tree = Fixture.MainForm.Controls.OfType<TreeView>().Single();
+            Fixture.Ui(() => { FormKwt.UpdateTreeView(); Assert.Equal(3, tree.Nodes[0].Nodes.Count); });
             var file = documents[0].GetChildren().Cast<KxfItem>().Single();
             Assert.Equal(new[] { "doc1.doc", "PRIMARY" }, new[] { file.GetText(), file.GetImage() });
             Assert.Equal(text, File.ReadAllText(Path.ChangeExtension(path, "BAK"), Encoding.Default));

@@ -137,7 +137,8 @@ namespace Kwt
       Process p = null;
       int pid = 0;
             
-      if (!File.Exists(origFileName) || !File.Exists(translFileName))
+      // The Edit and Open fallbacks and the note pad pass no source file; only given files must exist.
+      if ((!string.IsNullOrEmpty(origFileName) && !File.Exists(origFileName)) || !File.Exists(translFileName))
       {
         DialogFactory.OpenInfoDialog (NLS.Get ("ED_7"));
         return error;
@@ -171,18 +172,16 @@ namespace Kwt
       p.StartInfo = info;
       try
       {
-        Utils.ShellStart(ref p);
-        if (p != null) 
+        if (Utils.ShellStart(ref p)) 
           pid = p.Id;
       }
       catch (Exception ex)
       {
         trace.TraceThrowable(LAUNCH_APPLICATION, ex);
-        pid = -1;
       }
 
-      // A thrown start sets pid to -1, which still counts as LAUNCH_OK, so process may hold a
-      // process that never started.
+      // A thrown start or a start that created no new process leaves pid at 0 and fails, so the
+      // next verb is tried.
       if (pid == 0)
         error = KwtError.SHELL_FAILED;
       else
@@ -404,6 +403,7 @@ namespace Kwt
       if (loioEntry.HasDocumentBridge())
       {
         CloseEditorAdapter();
+        open = IsEditorAdapterOpened();
       }
       else if (loioEntry.HasHtmlEditor())
       {
@@ -412,7 +412,7 @@ namespace Kwt
       else if (loioEntry.HasNotePad())
       {
         // A running editor gets one prompt to close it; if it is still running afterwards, the
-        // close is refused.
+        // close is refused. Once it is closed, a changed translation is saved.
         open = IsProcessRunning();
         if (open)
         {
@@ -424,12 +424,9 @@ namespace Kwt
             return false;
           }
         }
-        else
+        if (IsTranslationFileChanged())
         {
-          if (IsTranslationFileChanged())
-          {
-            DoSave();
-          }
+          DoSave();
         }
       }
       else
@@ -445,12 +442,9 @@ namespace Kwt
             return false;
           }
         }
-        else
+        if (IsTranslationFileChanged())
         {
-          if (IsTranslationFileChanged())
-          {
-            DoSave();
-          }
+          DoSave();
         }
       }
       // Slot release and CloseTransition only happen when the editor is known not to be running.
@@ -513,8 +507,8 @@ namespace Kwt
           list = ExtractHyperlinksAndTitleFromFile(translationFileName);
           hyperlinks = ListToHyperlinkList(list);
           components = ListToComponentList(comps);
-          // list is null when parsing failed, so Count throws in that case.
-          int count = list.Count;
+          // list is null when parsing failed; then there is no title in it.
+          int count = list == null ? 0 : list.Count;
           if (count > 0)
             title = list.ElementAt(count - 1);
           if (string.IsNullOrEmpty(title))

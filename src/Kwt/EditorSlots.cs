@@ -21,17 +21,6 @@ namespace Kwt
     private KwtTrace trace = KwtTrace.GetInstance("EditorSlots");
 
     /// <summary>
-    /// The finalizer runs CloseAllSlots on the GC thread, which may show dialogs.
-    /// </summary>
-    ~EditorSlots()
-    {
-      const string c = "Destructor";
-      this.trace.Path(c, "->");
-      this.CloseAllSlots();
-      this.trace.Path(c, "<-");
-    }
-
-    /// <summary>
     /// Open one of the 3 possible editor slots
     /// 
     /// Building an editor object and storing it in the first free slot.
@@ -105,9 +94,8 @@ namespace Kwt
       {
         closed = this.editorSlot1.CloseEditor();
         channelNotInShutdown |= !closed;
-        // returnValue is always true, so each slot is cleared even when CloseEditor refused; the
-        // refusal shows only in the result.
-        if (closed || returnValue)
+        // A slot whose editor refused to close keeps it, so it is still tracked.
+        if (closed)
         {
           this.editorSlot1 = null;
         }
@@ -116,7 +104,7 @@ namespace Kwt
       {
         closed = this.editorSlot2.CloseEditor();
         channelNotInShutdown |= !closed;
-        if (closed || returnValue)
+        if (closed)
         {
           this.editorSlot2 = null;
         }
@@ -125,7 +113,7 @@ namespace Kwt
       {
         closed = this.editorSlot3.CloseEditor();
         channelNotInShutdown |= !closed;
-        if (closed || returnValue)
+        if (closed)
         {
           this.editorSlot3 = null;
         }

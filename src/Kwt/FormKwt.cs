@@ -1295,7 +1295,6 @@ namespace Kwt
                 string s = kxfi.GetText();
 
                 string ss = AddTrailingSpaces(s, len);
-                len -= 3;
                 node = new TreeNode(ss + kxfi.GetDescription());
                 node.ImageKey = imageKey;
                 node.SelectedImageKey = imageKey;
@@ -1321,7 +1320,7 @@ namespace Kwt
                     try
                     {
                         imageKey = kxfChild.GetImage();
-                        node = new TreeNode(AddTrailingSpaces(kxfChild.GetText(), len) + kxfChild.GetDescription());
+                        node = new TreeNode(AddTrailingSpaces(kxfChild.GetText(), len - 3) + kxfChild.GetDescription());
                         node.ImageKey = imageKey;
                         node.SelectedImageKey = imageKey;
                         node.Tag = kxfChild;
@@ -1333,6 +1332,7 @@ namespace Kwt
                         // Top-level nodes are added in list order, so the item's list index is
                         // also its node index.
                         treeView.Nodes[newKxfList.IndexOf(kxfi)].Nodes.Add(node);
+                        TreeNode childNode = node;
 
                         KxfItem kxfChild2;
 
@@ -1349,7 +1349,7 @@ namespace Kwt
                             node.NodeFont = GetFont();
                             node.Name = k.ToString(System.Globalization.CultureInfo.InvariantCulture);
                             k++;
-                            treeView.Nodes[newKxfList.IndexOf(kxfi)].Nodes[i].Nodes.Add(node);
+                            childNode.Nodes.Add(node);
                         }
                     }
                     catch (Exception e11)
@@ -1469,7 +1469,8 @@ namespace Kwt
                 for (int i = 0; i < l; i++)
                 {
                     kxfChild = (KxfItem)kxfi.GetChildren()[i];
-                    actLength = kxfChild.GetText().Length;
+                    // A document without a DST_CURR phio has no title.
+                    actLength = kxfChild.GetText() == null ? 0 : kxfChild.GetText().Length;
                     if (actLength > maxLength)
                     {
                         maxLength = actLength;

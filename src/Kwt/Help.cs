@@ -87,9 +87,17 @@ namespace Kwt
       if (File.Exists (helpFile))
       {
         // Process.Start returns null when the shell reuses an existing viewer, so that result is
-        // reported with a dialog.
-        if (Utils.ShellStart (new ProcessStartInfo (helpFile)) == null)
-          DialogFactory.OpenInfoDialog (NLS.Get ("HL_2"));
+        // reported with a dialog; a start that fails shows its reason instead of ending the program.
+        try
+        {
+          if (Utils.ShellStart (new ProcessStartInfo (helpFile)) == null)
+            DialogFactory.OpenInfoDialog (NLS.Get ("HL_2"));
+        }
+        catch (Exception ex)
+        {
+          trace.TraceThrowable (c, ex);
+          DialogFactory.OpenInfoDialog (ex.Message);
+        }
       }
       else
       {

@@ -38,12 +38,9 @@ namespace Kwt {
       try {
         // The check uses the file name without its extension, case-insensitively. For example,
         // "GalileoU.kxf" and "galileou.KXF" both select UTF-8.
-        if (Path.GetFileNameWithoutExtension(pathName).ToUpper().EndsWith("U")) {
-          // encoding is static, so switching to UTF-8 here applies to every instance and every
-          // static reader and writer from then on. A later instance whose file name does not end
-          // in "U" still keeps UTF-8.
-          encoding = Encoding.UTF8;
-        }
+        // encoding is static, so it applies to every instance and every static reader and writer;
+        // each opened package sets it again, and any other name goes back to the default.
+        encoding = Path.GetFileNameWithoutExtension(pathName).ToUpper().EndsWith("U") ? Encoding.UTF8 : Encoding.Default;
       } catch (Exception exc) {
         trace.TraceThrowable("KxfFile constructor", exc);
       }
@@ -330,6 +327,7 @@ namespace Kwt {
       string phio;
       PhioFile pFile;
       var trid = "SavePhioFiles";
+      var failed = false;
 
       // A null loio or entry writes nothing and reports failure.
       if (loio == null || phioEntry == null) {
@@ -347,8 +345,8 @@ namespace Kwt {
         pFile = phioEntry.GetComponents().ElementAt(i - 1);
 
         success = WriteFileKxfEntry(loio, phio, index, "FILE_NAME", pFile.GetFileName());
-        // Once one write fails, the later writes of that file are skipped. success is overwritten
-        // on each pass, though, so only the last file's result carries on.
+        // Once one write fails, the later writes of that file are skipped, and failed keeps a
+        // failure of any file for the result.
         success = success && WriteFileKxfEntry(loio, phio, index, "FORMAT", pFile.GetFileFormat());
         success = success && WriteFileKxfEntry(loio, phio, index, "SHORT_NAME", pFile.GetShortName());
 
@@ -357,6 +355,7 @@ namespace Kwt {
           i.ToString() + "FILE_NAME': " + pFile.GetFileName() + "'" +
           i.ToString() + "FORMAT': " + pFile.GetFileFormat() + "'" +
           i.ToString() + "SHORT_NAME': " + pFile.GetShortName() + "'");
+        failed |= !success;
       } // for
       // write new FILE_COUNT 
       success = success && WritePhioKxfEntry(loio, phio, "FILE_COUNT", filesTotal.ToString(CultureInfo.InvariantCulture));
@@ -384,6 +383,7 @@ namespace Kwt {
 
       // FILE_COUNT is written again after the cleanup, and its result is folded into success.
       success &= WritePhioKxfEntry(loio, phio, "FILE_COUNT", filesTotal.ToString(CultureInfo.InvariantCulture));
+      success &= !failed;
 
       trace.Debug(trid, "write KXF: Component: '" + success.ToString() + "'<<< LOIO: '" + loio + "' PHIO: '" + phio + "FILE_COUNT: '" + filesTotal.ToString() + "'");
       return success;

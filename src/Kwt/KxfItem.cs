@@ -68,12 +68,11 @@ namespace Kwt
         }
 
         /// <summary>
-        /// Keeps reference-based hashing, so two items that are equal here can still hash
-        /// differently in sets and dictionaries.
+        /// Hashes the text, which Equals compares, so equal items hash alike.
         /// </summary>
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return text == null ? 0 : text.GetHashCode();
         }
 
         public override bool Equals(object obj)
@@ -103,9 +102,8 @@ namespace Kwt
                 package == item.package &&
                 component == item.component &&
                 componentFile == item.componentFile;
-            // The loio is compared only when this item has one; a package passes null, so a
-            // package equals an item whose loio differs.
-            if (equals && loio != null)
+            // A package passes a null loio, which equals only another null loio.
+            if (equals)
             {
                 equals = loio == item.loio;
             }

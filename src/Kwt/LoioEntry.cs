@@ -596,9 +596,7 @@ namespace Kwt
                 this.hasHyperlink = true;
                 return;
             }
-            // An HTM format matches here whatever the editProcess is, so the later HTM-only branch
-            // is not reached.
-            if ((this.editProcess == "HTML" && format == "HTML") || format == "HTM")
+            if (this.editProcess == "HTML" && (format == "HTML" || format == "HTM"))
             {
                 this.hasDocumentBridge = true;
                 this.hasNotePad = false;

@@ -74,7 +74,7 @@ namespace Kwt
             TraceLevel level = System.Diagnostics.TraceLevel.Off;
 
             intMsgCnt++;
-            if (msgType == 2)
+            if (msgType != 0 && msgType != 1)
             {
                 intErrCnt++;
             }

@@ -54,10 +54,10 @@ namespace Kwt
                     loioEntry.GetTechnicalName(),
                     loioEntry.GetLoioGuid());
 
-                    // This can be null when a loio has neither a DST_CURR nor a SRC_CURR phio, and
-                    // the loop below then throws.
+                    // This is null when a loio has neither a DST_CURR nor a SRC_CURR phio; such a
+                    // document gets no file nodes.
                     PhioEntry phio = loioEntry.GetPhio(true);
-                for (int j = 0; j < phio.GetComponents().Count; j++)
+                for (int j = 0; phio != null && j < phio.GetComponents().Count; j++)
                 {
                     PhioFile file = phio.GetComponents().ElementAt(j);
                     string image;

@@ -307,9 +307,8 @@ namespace Kwt {
                     res = true;
                     break;
                 case Status.MODIFIED_OPENUNCHANGED:
-                    // Unlike CloseTransition, which keeps MODIFIED_UNCHANGED here, opening drops
-                    // the copy modification and yields UNCHANGED.
-                    state = Status.UNCHANGED;
+                    // As CloseTransition, the copy modification is kept.
+                    state = Status.MODIFIED_UNCHANGED;
                     res = true;
                     break;
                 case Status.MODIFIED_UNCHANGED:
@@ -615,7 +614,7 @@ namespace Kwt {
                     res = true;
                     break;
                 case Status.MODIFIED_UNCHANGED:
-                    state = Status.UNCHANGED_OPENMODIFIED;
+                    state = Status.MODIFIED_OPENUNCHANGED;
                     res = true;
                     break;
                 case Status.UNCHANGED:
@@ -734,6 +733,7 @@ namespace Kwt {
                 case Status.OPENUNCHANGED_MODIFIED:
                 case Status.OPENMODIFIED_UNCHANGED:
                 case Status.MODIFIED_OPENUNCHANGED:
+                case Status.UNCHANGED_OPENMODIFIED:
                 case Status.OPENMODIFIED_OPENMODIFIED:
                 case Status.READONLY_OPEN:
                     res = true;

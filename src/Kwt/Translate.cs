@@ -1143,6 +1143,23 @@ namespace Kwt
 
             documents.TryGetValue(resourceKey, out loioEntry);
             editorSlots!.CheckSlots();
+            if (loioEntry!.GetStatus().IsReadOnly())
+            {
+                if (kxfFile!.IsLocalizationPackage())
+                {
+                    DialogFactory.OpenInfoDialog(NLS.Get("TR_118"));
+                }
+                else
+                {
+                    DialogFactory.OpenInfoDialog(NLS.Get("TR_3"));
+                }
+                return false;
+            }
+            if (loioEntry.GetStatus().IsOpen())
+            {
+                DialogFactory.OpenInfoDialog(NLS.Get("TR_4"));
+                return false;
+            }
             dstFile = loioEntry.GetDstFile(phioKey);
 
             if (dstFile == null)
@@ -1474,10 +1491,8 @@ namespace Kwt
 
         public static void KwtRefresh()
         {
-            if (editorSlots != null)
-            {
-                editorSlots.CheckSlots();
-            }
+            // The field is read once, so a quit that clears it meanwhile is no null dereference.
+            editorSlots?.CheckSlots();
         }
         /// <summary>
         /// Stops the periodic refresh so that CheckSlots does not run from the timer while an

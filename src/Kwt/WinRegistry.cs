@@ -27,10 +27,11 @@ namespace Kwt {
             try {
                 // CreateSubKey opens the key or creates it when missing, so a first write on a
                 // fresh profile still succeeds.
-                RegistryKey k = Registry.CurrentUser.CreateSubKey (kwtKey);
-                // Value names are upper-cased with the invariant culture so Put and Get agree
-                // regardless of the caller's casing or the current UI culture.
-                k.SetValue (pKeyName.ToUpper (CultureInfo.InvariantCulture), pValue);
+                using (RegistryKey k = Registry.CurrentUser.CreateSubKey (kwtKey)) {
+                    // Value names are upper-cased with the invariant culture so Put and Get agree
+                    // regardless of the caller's casing or the current UI culture.
+                    k.SetValue (pKeyName.ToUpper (CultureInfo.InvariantCulture), pValue);
+                }
                 return true;
             } catch (Exception ex) {
                 trace.TraceThrowable ("Put", ex);
@@ -65,6 +66,8 @@ namespace Kwt {
                 trace.TraceThrowable ("Get", ex);
                 DialogFactory.OpenErrorDialog (ex.Message + Environment.NewLine + "Reading registry " + pKeyName.ToUpper (CultureInfo.InvariantCulture));
                 return pDefValue;
+            } finally {
+                k.Close ();
             }
         }
 
