@@ -84,7 +84,6 @@ namespace Kwt
     /// <returns>boolean for checking the shutdown of the channel</returns>
     public bool CloseAllSlots()
     {
-      bool returnValue = true;
       bool closed = false;
       bool channelNotInShutdown = false;
       const string c = "CloseAllSlots";
