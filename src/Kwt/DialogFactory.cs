@@ -89,7 +89,7 @@ namespace Kwt
         + Environment.NewLine + NLS.Get ("ABOUT_DLG_MSG2")
         + Environment.NewLine
         + Environment.NewLine + NLS.Get ("ABOUT_DLG_MSG3")
-        + Environment.NewLine + NLS.Get ("ABOUT_DLG_MSG4") + " 7.6.007"
+        + Environment.NewLine + NLS.Get ("ABOUT_DLG_MSG4") + " " + KwtConst.APPL_RELEASE + KwtConst.APPL_VERSION
         + Environment.NewLine + NLS.Get ("ABOUT_DLG_MSG5")
         + Environment.NewLine
         + Environment.NewLine + NLS.Get ("ABOUT_DLG_MSG6"), NLS.Get ("ABOUT_DLG_TITLE"), MessageBoxButtons.OK, MessageBoxIcon.Information);

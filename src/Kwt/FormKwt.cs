@@ -73,7 +73,7 @@ namespace Kwt
             OpenKxf(sender.ToString());
         }
 
-        private void OpenTranslationPackageToolStripButton1_Click(object sender, System.EventArgs e)
+        private void OpenTranslationPackageButton_Click(object sender, System.EventArgs e)
         {
             OpenKxf(string.Empty);
         }
@@ -88,7 +88,7 @@ namespace Kwt
             Translate.KwtTranslate(GetSelectedKxfItem());
         }
 
-        private void Form1_FormClosing(object sender, FormClosingEventArgs e)
+        private void FormKwt_FormClosing(object sender, FormClosingEventArgs e)
         {
             // A true result from Quit keeps the window open; this covers every way of closing,
             // including the Exit menu.
@@ -100,17 +100,17 @@ namespace Kwt
             OpenKxf(string.Empty);
         }
 
-        private void ToolStripButton6_Click(object sender, EventArgs e)
+        private void CompletedButton_Click(object sender, EventArgs e)
         {
             Translate.KwtMarkCompleted(GetSelectedKxfItem());
         }
 
-        private void ToolStripButton5_Click(object sender, EventArgs e)
+        private void EditingButton_Click(object sender, EventArgs e)
         {
             Translate.KwtMarkInProgress(GetSelectedKxfItem());
         }
 
-        private void ToolStripButton4_Click(object sender, EventArgs e)
+        private void ToBeTranslatedButton_Click(object sender, EventArgs e)
         {
             Translate.KwtMarkToBeTranslated(GetSelectedKxfItem());
         }
@@ -131,8 +131,6 @@ namespace Kwt
                     treeView.SelectedNode = node;
                     if (node.Tag != null && node.Tag is KxfItem)
                     {
-                        // KxfComponent is tested first, so an item that matches both types gets
-                        // the component menu.
                         if (node.Tag is KxfComponent)
                         {
                             this.componentContextMenu.Show(this.treeView, point);
@@ -148,17 +146,17 @@ namespace Kwt
             }
         }
 
-        private void markAsTranslatedToolStripMenuItem_Click(object sender, EventArgs e)
+        private void MarkAsTranslatedCntxMenuItem_Click(object sender, EventArgs e)
         {
             Translate.KwtMarkCompleted(GetSelectedKxfItem());
         }
 
-        private void markAseditingToolStripMenuItem_Click(object sender, EventArgs e)
+        private void MarkAsEditingCntxMenuItem_Click(object sender, EventArgs e)
         {
             Translate.KwtMarkInProgress(GetSelectedKxfItem());
         }
 
-        private void markAsToolStripMenuItem_Click(object sender, EventArgs e)
+        private void MarkAsToBeTranslatedCntxMenuItem_Click(object sender, EventArgs e)
         {
             Translate.KwtMarkToBeTranslated(GetSelectedKxfItem());
         }
@@ -261,7 +259,7 @@ namespace Kwt
             Translate.KwtRefresh();
         }
 
-        private void ToolStripButton7_Click(object sender, EventArgs e)
+        private void HelpButton_Click(object sender, EventArgs e)
         {
             Help.KwtOnlineHelp();
         }
@@ -301,7 +299,7 @@ namespace Kwt
         }
 
         /// <summary>
-        /// A click on any status strip item opens help.
+        /// A click on any status strip item shows the program's name in the status bar (Help.KwtShow).
         /// </summary>
         private void StatusStrip1_ItemClicked(object sender, ToolStripItemClickedEventArgs e)
         {
@@ -894,7 +892,7 @@ namespace Kwt
             this.openTranslationPackageButton.Name = "openTranslationPackageButton";
             this.openTranslationPackageButton.Size = new System.Drawing.Size(23, 22);
             this.openTranslationPackageButton.Text = "Open translation package";
-            this.openTranslationPackageButton.Click += new System.EventHandler(this.OpenTranslationPackageToolStripButton1_Click);
+            this.openTranslationPackageButton.Click += new System.EventHandler(this.OpenTranslationPackageButton_Click);
             //
             // separator3
             //
@@ -934,7 +932,7 @@ namespace Kwt
             this.toBeTranslatedButton.Name = "toBeTranslatedButton";
             this.toBeTranslatedButton.Size = new System.Drawing.Size(23, 22);
             this.toBeTranslatedButton.Text = "Reset a document\'s local status to \'unchanged\'";
-            this.toBeTranslatedButton.Click += new System.EventHandler(this.ToolStripButton4_Click);
+            this.toBeTranslatedButton.Click += new System.EventHandler(this.ToBeTranslatedButton_Click);
             //
             // editingButton
             //
@@ -944,7 +942,7 @@ namespace Kwt
             this.editingButton.Name = "editingButton";
             this.editingButton.Size = new System.Drawing.Size(23, 22);
             this.editingButton.Text = "Set a document\'s local status to \'in progress\'";
-            this.editingButton.Click += new System.EventHandler(this.ToolStripButton5_Click);
+            this.editingButton.Click += new System.EventHandler(this.EditingButton_Click);
             //
             // completedButton
             //
@@ -954,7 +952,7 @@ namespace Kwt
             this.completedButton.Name = "completedButton";
             this.completedButton.Size = new System.Drawing.Size(23, 22);
             this.completedButton.Text = "Set a document\'s local status to \'translated\'";
-            this.completedButton.Click += new System.EventHandler(this.ToolStripButton6_Click);
+            this.completedButton.Click += new System.EventHandler(this.CompletedButton_Click);
             //
             // separator5
             //
@@ -969,7 +967,7 @@ namespace Kwt
             this.helpButton.Name = "helpButton";
             this.helpButton.Size = new System.Drawing.Size(23, 22);
             this.helpButton.Text = "Get online help";
-            this.helpButton.Click += new System.EventHandler(this.ToolStripButton7_Click);
+            this.helpButton.Click += new System.EventHandler(this.HelpButton_Click);
             //
             // statusStrip1
             //
@@ -1044,21 +1042,21 @@ namespace Kwt
             this.markAsToBeTranslatedCntxMenuItem.Name = "markAsToBeTranslatedCntxMenuItem";
             this.markAsToBeTranslatedCntxMenuItem.Size = new System.Drawing.Size(228, 22);
             this.markAsToBeTranslatedCntxMenuItem.Text = "Mark as \'in translation\'";
-            this.markAsToBeTranslatedCntxMenuItem.Click += new System.EventHandler(this.markAsToolStripMenuItem_Click);
+            this.markAsToBeTranslatedCntxMenuItem.Click += new System.EventHandler(this.MarkAsToBeTranslatedCntxMenuItem_Click);
             //
             // markAsEditingCntxMenuItem
             //
             this.markAsEditingCntxMenuItem.Name = "markAsEditingCntxMenuItem";
             this.markAsEditingCntxMenuItem.Size = new System.Drawing.Size(228, 22);
             this.markAsEditingCntxMenuItem.Text = "Mark as \'editing\'";
-            this.markAsEditingCntxMenuItem.Click += new System.EventHandler(this.markAseditingToolStripMenuItem_Click);
+            this.markAsEditingCntxMenuItem.Click += new System.EventHandler(this.MarkAsEditingCntxMenuItem_Click);
             //
             // markAsTranslatedCntxMenuItem
             //
             this.markAsTranslatedCntxMenuItem.Name = "markAsTranslatedCntxMenuItem";
             this.markAsTranslatedCntxMenuItem.Size = new System.Drawing.Size(228, 22);
             this.markAsTranslatedCntxMenuItem.Text = "Mark as \'translated\'";
-            this.markAsTranslatedCntxMenuItem.Click += new System.EventHandler(this.markAsTranslatedToolStripMenuItem_Click);
+            this.markAsTranslatedCntxMenuItem.Click += new System.EventHandler(this.MarkAsTranslatedCntxMenuItem_Click);
             //
             // componentFileContextMenu
             //
@@ -1120,7 +1118,7 @@ namespace Kwt
             this.MainMenuStrip = this.menu;
             this.Name = "FormKwt";
             this.Text = "SAP Knowledge Warehouse Translator: Explorer";
-            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.Form1_FormClosing);
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.FormKwt_FormClosing);
             this.menu.ResumeLayout(false);
             this.menu.PerformLayout();
             this.toolStrip1.ResumeLayout(false);
@@ -1263,8 +1261,7 @@ namespace Kwt
             Dictionary<string, string> treeState = GetExpandedNodes();
 
             Cursor.Current = Cursors.WaitCursor;
-            ImageList il = GetImageList();
-            treeView.ImageList = il;
+            treeView.ImageList = GetImageList();
             // Nodes with no ImageKey of their own fall back to index 0, which GetImageList fills
             // with OPENED.
             treeView.ImageIndex = 0;
@@ -1279,8 +1276,8 @@ namespace Kwt
             string imageKey;
 
             // The monospaced font plus trailing spaces lines the descriptions up in a column.
-            // Example: a longest text of 20 characters gives a width of 25 for the first top-level
-            // item and 22 for its children.
+            // Example: a longest text of 20 characters gives a width of 25 for the top-level items
+            // and 22 for their children.
             int len = GetMaxTextLength(newKxfList);
 
             len = len + 5;
@@ -1292,10 +1289,7 @@ namespace Kwt
             {
                 imageKey = kxfi.GetImage();
 
-                string s = kxfi.GetText();
-
-                string ss = AddTrailingSpaces(s, len);
-                node = new TreeNode(ss + kxfi.GetDescription());
+                node = new TreeNode(AddTrailingSpaces(kxfi.GetText(), len) + kxfi.GetDescription());
                 node.ImageKey = imageKey;
                 node.SelectedImageKey = imageKey;
                 node.Tag = kxfi;
@@ -1352,9 +1346,9 @@ namespace Kwt
                             childNode.Nodes.Add(node);
                         }
                     }
-                    catch (Exception e11)
+                    catch (Exception ex)
                     {
-                        trace.TraceThrowable("FillTreeView", e11);
+                        trace.TraceThrowable("FillTreeView", ex);
                     }
                 }
             }
@@ -1575,8 +1569,7 @@ namespace Kwt
                 {
                     trace.Debug(methodName, "form.treeView.InvokeRequired");
 
-                    var d = new UpdateTreeViewDelegate(UpdateTreeView);
-                    form.treeView.Invoke(d);
+                    form.treeView.Invoke(new UpdateTreeViewDelegate(UpdateTreeView));
                 }
                 else
                 {

@@ -56,9 +56,9 @@ namespace Kwt
           helpFile = Utils.FileConcatenate(pathNl, HELP_FILE);
         else
         {
-          string pathNll = GetPath2Dir ("en");
-          if (!string.IsNullOrEmpty (pathNll))
-            helpFile = Utils.FileConcatenate(pathNll, HELP_FILE);
+          string pathEnDir = GetPath2Dir ("en");
+          if (!string.IsNullOrEmpty (pathEnDir))
+            helpFile = Utils.FileConcatenate(pathEnDir, HELP_FILE);
           else
           {
             helpFile = Utils.FileConcatenate(Utils.FileConcatenate(KwtConst.APPL_PATH, nl), HELP_FILE);
@@ -101,7 +101,7 @@ namespace Kwt
       }
       else
       {
-        DialogFactory.OpenInfoDialog (NLS.Get ("HL_3") + "en\\KWTranslatorHelp.pdf'");
+        DialogFactory.OpenInfoDialog (NLS.Get ("HL_3") + HELP_FILE_EN + "'");
       }
     }
 
