@@ -55,7 +55,7 @@ namespace Kwt
 
         public static void Message(string msg)
         {
-            Message(msg, 1, false);
+            Message(msg, MessageType.WARNING, false);
         }
 
         public static void Message(string msg, int msgType)
@@ -74,7 +74,7 @@ namespace Kwt
             TraceLevel level = System.Diagnostics.TraceLevel.Off;
 
             intMsgCnt++;
-            if (msgType != 0 && msgType != 1)
+            if (msgType != MessageType.INFO && msgType != MessageType.WARNING)
             {
                 intErrCnt++;
             }
@@ -92,11 +92,11 @@ namespace Kwt
                 string strMsgType;
                 switch (msgType)
                 {
-                    case 0:
+                    case MessageType.INFO:
                         strMsgType = NLS.Get("MH_4");
                         level = TraceLevel.Info;
                         break;
-                    case 1:
+                    case MessageType.WARNING:
                         strMsgType = NLS.Get("MH_5");
                         level = TraceLevel.Warning;
                         break;
@@ -142,9 +142,7 @@ namespace Kwt
             strMsgNo = "#" + Stretch(strMsgNo, 3);
             string strAdd = Stretch(strMsgType, 16);
 
-            string msg = 
-                strMsgNo + strAdd + Stretch(strMsg, 51);
-            return msg;
+            return strMsgNo + strAdd + Stretch(strMsg, 51);
         }
 
         /// <summary>
@@ -194,9 +192,9 @@ namespace Kwt
                     {
                         firstLog = false;
                         DateTime now = DateTime.Now;
-                        sw.Write("SAP Knowledge Warehouse Translator 7.6.007 " +
+                        sw.Write(KwtConst.APPL_TITLE + " " +
                             now.ToString() + "\r\n");
-                        trace.Log(methodName, "SAP Knowledge Warehouse Translator 7.6.007");
+                        trace.Log(methodName, KwtConst.APPL_TITLE);
                     }
                     sw.Write(msg + "\r\n");
                     sw.Flush();

@@ -47,7 +47,7 @@ namespace Kwt
             userID = "Example Vendor";
             documents = null;
             editorSlots = null;
-            refreshTimerInterval = 5000;
+            refreshTimerInterval = KwtConst.DEFAULT_REFRESH_TIMER_INTERVAL_INT;
             forceQuit = false;
             KwtGetRegistrySettings();
         }
@@ -75,7 +75,7 @@ namespace Kwt
         {
             if (!FileCopy(path, FileChangeExtension(path, "BAK")))
             {
-                MessageHandler.Message(NLS.Get("TR_1"), 2, true);
+                MessageHandler.Message(NLS.Get("TR_1"), MessageType.ERROR, true);
             }
         }
 
@@ -100,11 +100,11 @@ namespace Kwt
         /// </summary>
         public static bool KwtTranslate(KxfItem kxfItem)
         {
-            bool notSaved = false;
+            bool opened = false;
 
             if (kxfItem == null)
             {
-                return notSaved;
+                return opened;
             }
             KwtBeginTransaction();
 
@@ -134,10 +134,10 @@ namespace Kwt
                         }
                         else
                         {
-                            MessageHandler.Message(NLS.Get("TR_5") + objKey, 0);
+                            MessageHandler.Message(NLS.Get("TR_5") + objKey, MessageType.INFO);
                             trace.Debug(@"kwtTranslate", "TRANSLATE: " + objKey);
                             kxfFile.UpdateFileSize();
-                            notSaved = true;
+                            opened = true;
                         }
                     }
                     else
@@ -147,7 +147,7 @@ namespace Kwt
                 }
             }
             KwtEndTransaction();
-            return notSaved;
+            return opened;
 
         }
 
@@ -220,11 +220,11 @@ namespace Kwt
                     {
                         if (kxfFile.IsLocalizationPackage())
                         {
-                            MessageHandler.Message(NLS.Get("TR_104"), 2, true);
+                            MessageHandler.Message(NLS.Get("TR_104"), MessageType.ERROR, true);
                         }
                         else
                         {
-                            MessageHandler.Message(NLS.Get("TR_83"), 2, true);
+                            MessageHandler.Message(NLS.Get("TR_83"), MessageType.ERROR, true);
                         }
                     }
                 }
@@ -252,14 +252,14 @@ namespace Kwt
                     }
                     else
                     {
-                        MessageHandler.Message(NLS.Get("TR_86"), 1, true);
+                        MessageHandler.Message(NLS.Get("TR_86"), MessageType.WARNING, true);
                         KwtQuit();
                     }
                 }
             }
             else
             {
-                MessageHandler.Message(NLS.Get("TR_69"), 1, true);
+                MessageHandler.Message(NLS.Get("TR_69"), MessageType.WARNING, true);
                 return;
             }
             ModelProvider.Load(kxfFile);
@@ -391,7 +391,7 @@ namespace Kwt
                         }
                         else
                         {
-                            MessageHandler.Message(NLS.Get("TR_12") + objKey, 0);
+                            MessageHandler.Message(NLS.Get("TR_12") + objKey, MessageType.INFO);
                             trace.Debug(@"KwtMarkInProgress", "SET IN_PROGRESS: " + objKey);
                             kxfFile.UpdateFileSize();
                             ret = true;
@@ -401,7 +401,7 @@ namespace Kwt
             }
             else
             {
-                MessageHandler.Message(NLS.Get("TR_13"), 2, true);
+                MessageHandler.Message(NLS.Get("TR_13"), MessageType.ERROR, true);
             }
             return ret;
         }
@@ -451,11 +451,11 @@ namespace Kwt
                         {
                             if (kxfFile.IsLocalizationPackage())
                             {
-                                MessageHandler.Message(NLS.Get("TR_108") + objKey, 0);
+                                MessageHandler.Message(NLS.Get("TR_108") + objKey, MessageType.INFO);
                             }
                             else
                             {
-                                MessageHandler.Message(NLS.Get("TR_18") + objKey, 0);
+                                MessageHandler.Message(NLS.Get("TR_18") + objKey, MessageType.INFO);
                             }
                             trace.Debug(@"KwtMarkToBeTranslated", "SET TO_BE_TRANSLATED: " + objKey);
 
@@ -513,7 +513,7 @@ namespace Kwt
                         }
                         else
                         {
-                            MessageHandler.Message(NLS.Get("TR_24") + objKey, 0);
+                            MessageHandler.Message(NLS.Get("TR_24") + objKey, MessageType.INFO);
                             trace.Debug(@"KwtMarkCompleted", "SET COMPLETED: " + objKey);
                             kxfFile.UpdateFileSize();
                             ret = true;
@@ -578,8 +578,7 @@ namespace Kwt
                 ofd.FileName = fileExt;
                 // The filter is built as "<pattern> <text>|<pattern><text>" from the localized
                 // pieces, so TR_27 and TR_28 must keep the filter format valid.
-                string filter = fileExt + " " + NLS.Get("TR_27") + fileExt + NLS.Get("TR_28");
-                ofd.Filter = filter;
+                ofd.Filter = fileExt + " " + NLS.Get("TR_27") + fileExt + NLS.Get("TR_28");
                 if (ofd.ShowDialog() == DialogResult.Cancel)
                 {
                     fileList = new string[0];
@@ -660,16 +659,16 @@ namespace Kwt
                 {
                     dstFile = FileConcatenateMulti(kxfFile!.GetKxfPath(), loioEntry.GetDstPath(), Path.GetFileName(srcFile));
                     bool exists = false;
-                    bool sameRemote = false;
+                    bool registered = false;
                     exists = File.Exists(dstFile);
                     // A file is inserted unless it both exists on disk and is already registered.
                     // A file that exists but is not registered is only registered; it is not
                     // copied again.
                     if (loioEntry.IsDstFile(dstFile))
                     {
-                        sameRemote = true;
+                        registered = true;
                     }
-                    if (!exists || !sameRemote)
+                    if (!exists || !registered)
                     {
                         if (!loioEntry.ContentEditTransition())
                         {
@@ -679,13 +678,13 @@ namespace Kwt
                         {
                             if (!exists)
                             {
-                                // When the copy fails, the transition is cancelled and sameRemote
-                                // is set, so the missing file is not registered.
+                                // When the copy fails, the transition is cancelled and registered
+                                // is set, so AddDstFile below does not register the missing file.
                                 if (!FileCopy(srcFile, dstFile))
                                 {
                                     DialogFactory.OpenInfoDialog(NLS.Get("TR_31") + srcFile + " -> " + dstFile);
                                     ret[0] = false;
-                                    sameRemote = true;
+                                    registered = true;
                                     loioEntry.CancelTransition();
                                 }
                                 else
@@ -693,7 +692,7 @@ namespace Kwt
                                     ret[0] = true;
                                 }
                             }
-                            if (!sameRemote)
+                            if (!registered)
                             {
                                 if (!loioEntry.AddDstFile(Path.GetFileName(dstFile)))
                                 {
@@ -706,7 +705,7 @@ namespace Kwt
                                     if (loioEntry.SavePhioFiles())
                                     {
                                         loioEntry.SaveTransition();
-                                        MessageHandler.Message(NLS.Get("TR_33") + documentKey, 0);
+                                        MessageHandler.Message(NLS.Get("TR_33") + documentKey, MessageType.INFO);
                                         trace.Debug(routine, "INSERT COMPONENT: " + documentKey);
                                         kxfFile.UpdateFileSize();
                                         ret[2] = srcFile;
@@ -725,11 +724,11 @@ namespace Kwt
                     {
                         if (kxfFile.IsLocalizationPackage())
                         {
-                            MessageHandler.Message(NLS.Get("TR_116"), 2, true);
+                            MessageHandler.Message(NLS.Get("TR_116"), MessageType.ERROR, true);
                         }
                         else
                         {
-                            MessageHandler.Message(NLS.Get("TR_29"), 2, true);
+                            MessageHandler.Message(NLS.Get("TR_29"), MessageType.ERROR, true);
                         }
                     }
                 }
@@ -754,14 +753,14 @@ namespace Kwt
             string? phioKey;
             string? dstPath;
             string? primaryFile;
-            bool sameRemote = false;
+            bool marked = false;
             const string routine = @"KwtMarkComponentAsPrimary";
 
             documentKey = GetKeyFromSelection(kxfItem);
             phioKey = GetFileKeyFromSelection(kxfItem);
             if (string.IsNullOrEmpty(documentKey) || string.IsNullOrEmpty(phioKey))
             {
-                return sameRemote;
+                return marked;
             }
 
             documents.TryGetValue(documentKey, out loioEntry);
@@ -799,15 +798,15 @@ namespace Kwt
                 if (!string.IsNullOrEmpty(primaryFile))
                 {
                     string primaryExt = Path.GetExtension(primaryFile);
-                    string? comeNameFile = null;
+                    string? currentPrimaryName = null;
                     string dstExt = string.Empty;
-                    PhioFile? comeResourceFile = loioEntry.GetPrimaryFile();
-                    if (comeResourceFile != null)
+                    PhioFile? currentPrimaryFile = loioEntry.GetPrimaryFile();
+                    if (currentPrimaryFile != null)
                     {
-                        comeNameFile = comeResourceFile.GetFileName();
-                        if (!string.IsNullOrEmpty(comeNameFile))
+                        currentPrimaryName = currentPrimaryFile.GetFileName();
+                        if (!string.IsNullOrEmpty(currentPrimaryName))
                         {
-                            dstExt = Path.GetExtension(comeNameFile);
+                            dstExt = Path.GetExtension(currentPrimaryName);
                         }
                     }
                     // Changing the primary file to another format is refused.
@@ -816,31 +815,31 @@ namespace Kwt
                         DialogFactory.OpenInfoDialog(NLS.Get("TR_51"));
                         return false;
                     }
-                    sameRemote = loioEntry.MarkDstFileAsPrimary(primaryFile) && loioEntry.ContentEditTransition() && loioEntry.SaveTransition();
+                    marked = loioEntry.MarkDstFileAsPrimary(primaryFile) && loioEntry.ContentEditTransition() && loioEntry.SaveTransition();
                     kxfFile!.UpdateFileSize();
-                    MessageHandler.Message(NLS.Get("TR_38") + documentKey, 0);
+                    MessageHandler.Message(NLS.Get("TR_38") + documentKey, MessageType.INFO);
                     trace.Debug(routine, "SET PRIM: " + documentKey);
                 }
             }
-            return sameRemote;
+            return marked;
         }
 
         /// <summary>
         /// Replaces every component of the document with the files chosen in the dialog. The first
         /// selected file becomes primary. It returns true if at least one file was copied and
-        /// saved.
+        /// saved, and false when a name clash or a failed registration stops the loop.
         /// </summary>
         public static bool KwtReplaceAllComponents(KxfItem kxfItem)
         {
             LoioEntry? loioEntry;
             string documentKey;
             string dstPath;
-            string dstFilesExtDir;
+            string backupDir;
             string[] selectedFiles = null;
             int i;
             string srcFile;
             string? dstFile;
-            bool notDuplicate = false;
+            bool anySaved = false;
 
             documentKey = GetKeyFromSelection(kxfItem);
             if (string.IsNullOrEmpty(documentKey))
@@ -874,11 +873,11 @@ namespace Kwt
                 }
                 // The BAK folder is filled only when it does not exist yet, so it keeps the folder
                 // contents from before the first replace. Later replaces do not overwrite it.
-                dstFilesExtDir = FileConcatenateMulti(kxfFile!.GetKxfPath(), dstPath, "BAK");
-                if(!Directory.Exists(dstFilesExtDir))
+                backupDir = FileConcatenateMulti(kxfFile!.GetKxfPath(), dstPath, "BAK");
+                if(!Directory.Exists(backupDir))
                 {
-                    Directory.CreateDirectory(dstFilesExtDir);
-                    DirectoryCopy(FileConcatenateMulti(kxfFile.GetKxfPath(), dstPath, null), dstFilesExtDir);
+                    Directory.CreateDirectory(backupDir);
+                    DirectoryCopy(FileConcatenateMulti(kxfFile.GetKxfPath(), dstPath, null), backupDir);
                 }
                 // Registrations are removed before the dialog opens. If the user cancels, the
                 // document is left with no registered components, although the files stay on disk.
@@ -889,7 +888,7 @@ namespace Kwt
                     string? path = Path.GetDirectoryName(selectedFiles[0]);
                     if (Directory.Exists(path))
                     {
-                        MessageHandler.Message(NLS.Get("TR_42") + documentKey, 0);
+                        MessageHandler.Message(NLS.Get("TR_42") + documentKey, MessageType.INFO);
                         trace.Debug(@"KwtReplaceAllComponents", "REPLACING ALL COMPONENTS: " + documentKey);
                         for (i = 0; i < selectedFiles.Count(); i++)
                         {
@@ -915,13 +914,13 @@ namespace Kwt
                             {
                                 if (!FileCopy(srcFile, dstFile))
                                 {
-                                    MessageHandler.Message(NLS.Get("TR_31") + srcFile + " -> " + dstFile, 2, true);
+                                    MessageHandler.Message(NLS.Get("TR_31") + srcFile + " -> " + dstFile, MessageType.ERROR, true);
                                 }
                                 else
                                 {
                                     if (!loioEntry.AddDstFile(Path.GetFileName(dstFile)))
                                     {
-                                        MessageHandler.Message(NLS.Get("TR_32"), 2, true);
+                                        MessageHandler.Message(NLS.Get("TR_32"), MessageType.ERROR, true);
                                         return false;
                                     }
                                     else
@@ -936,10 +935,10 @@ namespace Kwt
                                                 loioEntry.MarkDstFileAsPrimary(dstFile);
                                             }
                                             loioEntry.SaveTransition();
-                                            MessageHandler.Message(NLS.Get("TR_46") + dstFile, 0);
+                                            MessageHandler.Message(NLS.Get("TR_46") + dstFile, MessageType.INFO);
                                             trace.Debug(@"KwtReplaceAllComponents", "COMPONENT " + i.ToString() + ": " + dstFile);
                                             kxfFile.UpdateFileSize();
-                                            notDuplicate = true;
+                                            anySaved = true;
                                         }
                                         else
                                         {
@@ -952,7 +951,7 @@ namespace Kwt
                     }
                 }
             }
-            return notDuplicate;
+            return anySaved;
         }
 
         /// <summary>
@@ -974,9 +973,9 @@ namespace Kwt
             string dstExt;
             string srcFile = string.Empty;
             string? srcFileName;
-            string newPath;
+            string backupDir;
             string? srcExt;
-            bool notDuplicate;
+            bool newFileInPlace;
             bool ret = false;
 
             documentKey = GetKeyFromSelection(kxfItem);
@@ -1028,11 +1027,11 @@ namespace Kwt
                 srcFileName = Path.GetFileName(srcFile);
                 if (!string.IsNullOrEmpty(srcFile))
                 {
-                    newPath = FileConcatenateMulti(kxfFile.GetKxfPath(), dstPath, "BAK");
-                    if (!Directory.Exists(newPath))
+                    backupDir = FileConcatenateMulti(kxfFile.GetKxfPath(), dstPath, "BAK");
+                    if (!Directory.Exists(backupDir))
                     {
-                        Directory.CreateDirectory(newPath);
-                        DirectoryCopy(FileConcatenateMulti(kxfFile.GetKxfPath(), dstPath, null), newPath);
+                        Directory.CreateDirectory(backupDir);
+                        DirectoryCopy(FileConcatenateMulti(kxfFile.GetKxfPath(), dstPath, null), backupDir);
                     }
                     if (dstFile.GetFileFormat() == "PRIM" && !ExtEquals(srcExt, dstExt))
                     {
@@ -1042,25 +1041,25 @@ namespace Kwt
                     }
                     else
                     {
-                        // Despite the name, true here means a file with the new name already
-                        // exists in the target folder. In that case it is not copied, and the swap
+                        // True here means a file with the new name already exists in the
+                        // target folder. In that case it is not copied, and the swap
                         // below goes ahead using the existing file.
-                        notDuplicate = File.Exists(Path.GetDirectoryName(dstPhioFile) + Path.DirectorySeparatorChar + srcFileName);
-                        if (!notDuplicate)
+                        newFileInPlace = File.Exists(Path.GetDirectoryName(dstPhioFile) + Path.DirectorySeparatorChar + srcFileName);
+                        if (!newFileInPlace)
                         {
                             if (!FileCopy(srcFile, FileConcatenateMulti(kxfFile.GetKxfPath(), dstPath, srcFileName)))
                             {
                                 DialogFactory.OpenInfoDialog(NLS.Get("TR_31") + srcFile);
                                 ret = false;
-                                notDuplicate = false;
+                                newFileInPlace = false;
                                 loioEntry.CancelTransition();
                             }
                             else
                             {
-                                notDuplicate = true;
+                                newFileInPlace = true;
                             }
                         }
-                        if (notDuplicate) 
+                        if (newFileInPlace) 
                         {
                             // A read-only file must have its attribute cleared before File.Delete
                             // will remove it.
@@ -1093,7 +1092,7 @@ namespace Kwt
                                     }
                                     loioEntry.ContentEditTransition();
                                     loioEntry.SaveTransition();
-                                    MessageHandler.Message(NLS.Get("TR_54") + documentKey, 0);
+                                    MessageHandler.Message(NLS.Get("TR_54") + documentKey, MessageType.INFO);
                                     trace.Debug(routine, "REPLACE COMPONENT: " + documentKey);
 
                                     kxfFile.UpdateFileSize();
@@ -1128,20 +1127,20 @@ namespace Kwt
         {
             LoioEntry? loioEntry = null;
             PhioFile? dstFile;
-            string? resourceKey;
+            string? documentKey;
             string? phioKey;
             string? dstPath;
-            string? remotePhio;
+            string? dstPhioFile;
 
-            resourceKey = GetKeyFromSelection(kxfItem);
+            documentKey = GetKeyFromSelection(kxfItem);
             phioKey = GetFileKeyFromSelection(kxfItem);
 
-            if (string.IsNullOrEmpty(resourceKey) || string.IsNullOrEmpty(phioKey))
+            if (string.IsNullOrEmpty(documentKey) || string.IsNullOrEmpty(phioKey))
             {
                 return false;
             }
 
-            documents.TryGetValue(resourceKey, out loioEntry);
+            documents.TryGetValue(documentKey, out loioEntry);
             editorSlots!.CheckSlots();
             if (loioEntry!.GetStatus().IsReadOnly())
             {
@@ -1182,23 +1181,23 @@ namespace Kwt
             { 
                 return false;
             }
-            remotePhio = FileConcatenateMulti(kxfFile!.GetKxfPath(), dstPath, dstFile.GetFileName());
+            dstPhioFile = FileConcatenateMulti(kxfFile!.GetKxfPath(), dstPath, dstFile.GetFileName());
             // A read-only file must have its attribute cleared before File.Delete will remove it.
-            if (IsReadOnly(remotePhio))
+            if (IsReadOnly(dstPhioFile))
             {
-                SetNotReadOnly(remotePhio);
+                SetNotReadOnly(dstPhioFile);
             }
-            System.IO.File.Delete(remotePhio);
-            if (System.IO.File.Exists(remotePhio))
+            System.IO.File.Delete(dstPhioFile);
+            if (System.IO.File.Exists(dstPhioFile))
             { 
                 DialogFactory.OpenInfoDialog(NLS.Get("TR_61"));
             }
-            loioEntry.RemoveDstFile(remotePhio);
+            loioEntry.RemoveDstFile(dstPhioFile);
             loioEntry.ContentEditTransition();
             loioEntry.SaveTransition();
 
-            MessageHandler.Message(NLS.Get("TR_62") + resourceKey, 0);
-            trace.Debug(@"KwtDeleteComponent", "DELETE COMPONENT: " + resourceKey);
+            MessageHandler.Message(NLS.Get("TR_62") + documentKey, MessageType.INFO);
+            trace.Debug(@"KwtDeleteComponent", "DELETE COMPONENT: " + documentKey);
 
             kxfFile.UpdateFileSize();
             return true;
@@ -1214,13 +1213,13 @@ namespace Kwt
         {
             const string routine = @"KwtAssignTranslatedFile";
             string? documentKey;
-            string pKeyFilePath = string.Empty;
+            string srcFile = string.Empty;
             string targetFile;
             string ext;
-            string[] keyFilePath;
-            long currentSeconds = 0;
-            bool confirmed = false;
-            LoioEntry? resource;
+            string[] selectedFiles;
+            long insertedCount = 0;
+            bool cancelled = false;
+            LoioEntry? loioEntry;
             bool ret = false;
 
             KwtBeginTransaction();
@@ -1228,10 +1227,10 @@ namespace Kwt
             documentKey = GetKeyFromSelection(kxfItem);
             if (!string.IsNullOrEmpty(documentKey))
             {
-                documents.TryGetValue(documentKey, out resource);
+                documents.TryGetValue(documentKey, out loioEntry);
                 editorSlots!.CheckSlots();
 
-                if (resource.GetStatus().IsReadOnly())
+                if (loioEntry.GetStatus().IsReadOnly())
                 {
                     if (kxfFile.IsLocalizationPackage())
                     {
@@ -1242,13 +1241,13 @@ namespace Kwt
                         DialogFactory.OpenInfoDialog(NLS.Get("TR_3"));
                     }
                 }
-                else if (resource.GetStatus().IsOpen())
+                else if (loioEntry.GetStatus().IsOpen())
                 {
                     DialogFactory.OpenInfoDialog(NLS.Get("TR_4"));
                 }
                 else
                 {
-                    if (!resource.ContentEditTransition())
+                    if (!loioEntry.ContentEditTransition())
                     {
                         DialogFactory.OpenInfoDialog(NLS.Get("TR_11"));
                     }
@@ -1256,92 +1255,92 @@ namespace Kwt
                     {
                         // The upper-case extension becomes the dialog filter, for example ".XML"
                         // becomes "*.XML".
-                        ext = Path.GetExtension(resource.GetSourceFileName()).ToUpper(System.Globalization.CultureInfo.InvariantCulture);
-                        keyFilePath = GetMultiMediaFile(ext, false, null);
-                        if (keyFilePath.Count() > 0)  
+                        ext = Path.GetExtension(loioEntry.GetSourceFileName()).ToUpper(System.Globalization.CultureInfo.InvariantCulture);
+                        selectedFiles = GetMultiMediaFile(ext, false, null);
+                        if (selectedFiles.Count() > 0)  
                         {
-                            pKeyFilePath = keyFilePath[0];
+                            srcFile = selectedFiles[0];
                         }
-                        if (string.IsNullOrEmpty(pKeyFilePath))
+                        if (string.IsNullOrEmpty(srcFile))
                         {
-                            if (!resource.CancelTransition())
+                            if (!loioEntry.CancelTransition())
                             {
                                 DialogFactory.OpenInfoDialog(NLS.Get("TR_11"));
                             }
                         }
                         else
                         {
-                            if (!ExtEquals(ext, Path.GetExtension(pKeyFilePath)))
+                            if (!ExtEquals(ext, Path.GetExtension(srcFile)))
                             {
                                 DialogFactory.OpenInfoDialog(NLS.Get("TR_67"));
-                                if (!resource.CancelTransition())
+                                if (!loioEntry.CancelTransition())
                                 {
                                     DialogFactory.OpenInfoDialog(NLS.Get("TR_11"));
                                 }
                                 KwtEndTransaction();
                                 return ret;
                             }
-                            if (!File.Exists(pKeyFilePath))
+                            if (!File.Exists(srcFile))
                             {
                                 DialogFactory.OpenInfoDialog(NLS.Get("TR_69"));
-                                if (!resource.CancelTransition())
+                                if (!loioEntry.CancelTransition())
                                 {
                                     DialogFactory.OpenInfoDialog(NLS.Get("TR_11"));
                                 }
                                 KwtEndTransaction();
                                 return ret;
                             }
-                            targetFile = Utils.FileConcatenate(kxfFile!.GetKxfPath()!, resource.GetTranslationFileName());
+                            targetFile = Utils.FileConcatenate(kxfFile!.GetKxfPath()!, loioEntry.GetTranslationFileName());
                             File.Delete(targetFile);
-                            if (FileCopy(pKeyFilePath, targetFile))
+                            if (FileCopy(srcFile, targetFile))
                             {
-                                if (!resource.SaveTransition())
+                                if (!loioEntry.SaveTransition())
                                 {
                                     DialogFactory.OpenInfoDialog(NLS.Get("TR_11"));
                                 }
                                 else
                                 {
-                                    resource.MarkDstFileAsPrimary(targetFile);
-                                    resource.SavePLState();
+                                    loioEntry.MarkDstFileAsPrimary(targetFile);
+                                    loioEntry.SavePLState();
                                     kxfFile.UpdateFileSize();
                                     ret = true;
                                     if (kxfFile.IsLocalizationPackage())
                                     {
-                                        MessageHandler.Message(NLS.Get("TR_119") + documentKey, 0);
+                                        MessageHandler.Message(NLS.Get("TR_119") + documentKey, MessageType.INFO);
                                     }
                                     else
                                     {
-                                        MessageHandler.Message(NLS.Get("TR_72") + documentKey, 0);
+                                        MessageHandler.Message(NLS.Get("TR_72") + documentKey, MessageType.INFO);
                                     }
                                     trace.Debug(routine, "CHECKIN MM: " + documentKey);
-                                    DialogResult answer = MessageBox.Show(NLS.Get("TR_05") + keyFilePath[0] + NLS.Get("TR_06") + "\n" + NLS.Get("TR_04"), NLS.Get("HL_12"), MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
+                                    DialogResult answer = MessageBox.Show(NLS.Get("TR_05") + selectedFiles[0] + NLS.Get("TR_06") + "\n" + NLS.Get("TR_04"), NLS.Get("HL_12"), MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
                                     if (answer == DialogResult.Yes)
                                     {
                                         // Each loop pass inserts one component through
                                         // KwtInsertComponent and passes the previous cancelled
-                                        // flag and path forward. currentSeconds counts the
+                                        // flag and path forward. insertedCount counts the
                                         // inserted components and is shown in the next prompt. A
                                         // failed insert or a cancelled dialog ends the loop, and
                                         // KwtEndTransaction below still restarts the refresh timer.
                                         do
                                         {
-                                            object[]? ret1 = KwtInsertComponent(kxfItem, confirmed, pKeyFilePath, documentKey);
-                                            if (ret1 != null)
+                                            object[]? insertResult = KwtInsertComponent(kxfItem, cancelled, srcFile, documentKey);
+                                            if (insertResult != null)
                                             {
-                                                confirmed = (bool)ret1[1];
-                                                pKeyFilePath = (string)ret1[2];
+                                                cancelled = (bool)insertResult[1];
+                                                srcFile = (string)insertResult[2];
                                             }
-                                            if (ret1 == null || !(bool)ret1![0])
+                                            if (insertResult == null || !(bool)insertResult![0])
                                             {
                                                 trace.Error(routine, "Insert component failt");
                                                 break;
                                             }
-                                            else if (confirmed)
+                                            else if (cancelled)
                                             {
                                                 break;
                                             }
-                                            currentSeconds++;
-                                            answer = System.Windows.Forms.MessageBox.Show(NLS.Get("TR_05") + pKeyFilePath + NLS.Get("TR_07") + currentSeconds.ToString() + ".\n" + NLS.Get("TR_04"), NLS.Get("HL_12"), System.Windows.Forms.MessageBoxButtons.YesNoCancel, System.Windows.Forms.MessageBoxIcon.Question);
+                                            insertedCount++;
+                                            answer = System.Windows.Forms.MessageBox.Show(NLS.Get("TR_05") + srcFile + NLS.Get("TR_07") + insertedCount.ToString() + ".\n" + NLS.Get("TR_04"), NLS.Get("HL_12"), System.Windows.Forms.MessageBoxButtons.YesNoCancel, System.Windows.Forms.MessageBoxIcon.Question);
                                         } while (answer == DialogResult.Yes);
                                     }
                                     else
@@ -1378,7 +1377,7 @@ namespace Kwt
             {
                 WinRegistry.Put("SessionNumber", @"1");
                 WinRegistry.Put("UserID", "Example Vendor");
-                WinRegistry.Put("TimerInterval", @"5000");
+                WinRegistry.Put("TimerInterval", KwtConst.DEFAULT_TIMER_INTERVAL);
                 WinRegistry.Put("LastFile1", @"-");
                 WinRegistry.Put("LastFile2", @"-");
                 WinRegistry.Put("LastFile3", @"-");
@@ -1396,13 +1395,13 @@ namespace Kwt
             {
                 // A value that does not parse, or is zero or negative, falls back to 5000 ms, so
                 // the refresh timer always gets a positive interval.
-                refreshTimerInterval = System.Convert.ToInt32(WinRegistry.Get("TimerInterval", "5000"), System.Globalization.CultureInfo.InvariantCulture);
+                refreshTimerInterval = System.Convert.ToInt32(WinRegistry.Get("TimerInterval", KwtConst.DEFAULT_TIMER_INTERVAL), System.Globalization.CultureInfo.InvariantCulture);
                 if (refreshTimerInterval <= 0)
-                    refreshTimerInterval = 5000;
+                    refreshTimerInterval = KwtConst.DEFAULT_REFRESH_TIMER_INTERVAL_INT;
             } catch (Exception exception)
             {
                 trace.TraceThrowable(@"KwtGetRegistrySettings", exception);
-                refreshTimerInterval = 5000;
+                refreshTimerInterval = KwtConst.DEFAULT_REFRESH_TIMER_INTERVAL_INT;
             }
 
             // "-" is the stored form of an empty slot. It is turned back into an empty string here
@@ -1516,7 +1515,7 @@ namespace Kwt
             if (refreshTimer == null)
             {
                 refreshTimer = new System.Timers.Timer();
-                refreshTimer.Elapsed += new System.Timers.ElapsedEventHandler(onTimedEvent1);
+                refreshTimer.Elapsed += new System.Timers.ElapsedEventHandler(OnRefreshTimerElapsed);
             }
             refreshTimer.Interval = refreshTimerInterval;
             refreshTimer.Start();
@@ -1525,7 +1524,7 @@ namespace Kwt
         /// <summary>
         /// Called from the timer thread, not the UI thread.
         /// </summary>
-        private static void onTimedEvent1(Object sender, System.Timers.ElapsedEventArgs e)
+        private static void OnRefreshTimerElapsed(Object sender, System.Timers.ElapsedEventArgs e)
         {
             KwtRefresh();
         }
@@ -1701,7 +1700,7 @@ namespace Kwt
                                 else
                                 {
                                     kxfFile!.UpdateFileSize();
-                                    MessageHandler.Message(NLS.Get("TR_100") + documentKey, 0);
+                                    MessageHandler.Message(NLS.Get("TR_100") + documentKey, MessageType.INFO);
                                     trace.Debug(@"KwtTranslateTitle", "TRANSLATING TITLE: " + documentKey);
                                     ret = true;
                                 }
@@ -1995,7 +1994,6 @@ namespace Kwt
                 normNewExt = newExt;
             }
             string ch;
-            char ch2;
             int i = path.Length;
             while (true)
             {
@@ -2003,8 +2001,7 @@ namespace Kwt
                 {
                     break;
                 }
-                ch2 = path[i - 1];
-                ch = ch2.ToString();
+                ch = path[i - 1].ToString();
                 if (ch == @".")
                 {
                     break;
