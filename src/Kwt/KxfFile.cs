@@ -322,7 +322,7 @@ namespace Kwt {
     /// <returns>OK?</returns> 
     public bool SavePhioFiles(string loio, PhioEntry phioEntry) {
       var success = false;
-      int filesTotalOld;
+      int obsoleteIndex;
       string index;
       string phio;
       PhioFile pFile;
@@ -364,13 +364,13 @@ namespace Kwt {
       var loopOn = true;
       // Old entries are removed upward from filesTotal+1. The loop stops at the first index
       // without a FILE_NAME, so entries after a gap are kept.
-      filesTotalOld = filesTotal + 1;
+      obsoleteIndex = filesTotal + 1;
       while (loopOn) {
-        if (string.IsNullOrEmpty(GetPhioFileKxfEntry(loio, phio, filesTotalOld.ToString(CultureInfo.InvariantCulture), "FILE_NAME"))) {
+        if (string.IsNullOrEmpty(GetPhioFileKxfEntry(loio, phio, obsoleteIndex.ToString(CultureInfo.InvariantCulture), "FILE_NAME"))) {
           loopOn = false;
         }
         else {
-          index = filesTotalOld.ToString(CultureInfo.InvariantCulture);
+          index = obsoleteIndex.ToString(CultureInfo.InvariantCulture);
           // If deleting FILE_NAME or FORMAT fails, the loop ends after this index.
           loopOn = DeleteKxfEntry(loio, phio + "FILE_NAME" + index);
           loopOn = loopOn && DeleteKxfEntry(loio, phio + "FORMAT" + index);
@@ -378,7 +378,7 @@ namespace Kwt {
             DeleteKxfEntry(loio, phio + "SHORT_NAME" + index);
           }
         } // else
-        filesTotalOld++;
+        obsoleteIndex++;
       } // while
 
       // FILE_COUNT is written again after the cleanup, and its result is folded into success.
@@ -541,9 +541,9 @@ namespace Kwt {
       Cursor.Current = Cursors.WaitCursor;
 
       // get file content
-      var IOCount = GetNumberOfLoios();
+      var loioCount = GetNumberOfLoios();
       loios = new List<LoioEntry>();
-      for (int i = 1; i <= IOCount; i++) {
+      for (int i = 1; i <= loioCount; i++) {
         index = i.ToString(CultureInfo.InvariantCulture);
         phios = new List<PhioEntry>();
 
@@ -582,7 +582,7 @@ namespace Kwt {
         for (var j = 1; j <= phioTotal; j++) {
 
           var phio = new PhioEntry();
-          var component_temp = new PhioEntry();
+          var nonPrimFiles = new PhioEntry();
 
           var indexPhio = j.ToString(CultureInfo.InvariantCulture);
           phioGuid = GetPhioKxfEntry(index, indexPhio, "PHIO");
@@ -643,14 +643,14 @@ namespace Kwt {
               phio.Add(component, compFormat, shortName);
             }
             else {
-              component_temp.Add(component, compFormat, shortName);
+              nonPrimFiles.Add(component, compFormat, shortName);
             }
           } // for k
 
           // without PRIM entry the first component becomes PRIM
-          filesTotal = component_temp.GetComponents().Count();
+          filesTotal = nonPrimFiles.GetComponents().Count();
           for (var l = 0; l < filesTotal; l++) {
-            var pFile = component_temp.GetComponents().ElementAt(l);
+            var pFile = nonPrimFiles.GetComponents().ElementAt(l);
             var compFormat = pFile.GetFileFormat(); 
             // When no PRIM entry exists, the first non-PRIM file is promoted to PRIM in memory
             // only; the file itself is not rewritten.
@@ -673,7 +673,7 @@ namespace Kwt {
         documents.Add(loioGuid, loio);
         loio.SavePLState();
         loios.Add(loio);
-      } // for i - IOCount
+      } // for i - loioCount
       Translate.SetDocuments(documents);
 
       // The snapshot is taken after loading so that IsChanged compares against the state as
@@ -769,10 +769,10 @@ namespace Kwt {
     /// </summary>
     public bool IsLocalizationPackage() {
       var locWf = GetKxfItem("TRANS", "KWT_WF").ToUpper(CultureInfo.InvariantCulture);
-      var locale = locWf == "LOCAL" && IsKwtPackage();
-      trace.Debug("IsLocalizationPackage", "Is Localization Package: '" + locale.ToString() + "'");
+      var localizationPackage = locWf == "LOCAL" && IsKwtPackage();
+      trace.Debug("IsLocalizationPackage", "Is Localization Package: '" + localizationPackage.ToString() + "'");
 
-      return locale;
+      return localizationPackage;
     } // IsLocalizationPackage
 
 
@@ -785,7 +785,7 @@ namespace Kwt {
 
       const string trid = "GetPhioProperties";
       int phioPropertiesCount;
-      string nPropSection, nPropertyCount, nProps, name, value, info;
+      string nPropSection, nPropertyCount, name, value, info;
       var retVal = new List<Property>();
 
 
@@ -793,24 +793,22 @@ namespace Kwt {
 
       if (!string.IsNullOrEmpty(nPropSection)) {
 
-        nProps = nPropSection;
-
-          nPropertyCount = GetKxfItem(nProps, "COUNT");
+          nPropertyCount = GetKxfItem(nPropSection, "COUNT");
           if (!string.IsNullOrEmpty(nPropertyCount)) {
             // int.Parse is not guarded here. A non-numeric COUNT throws out of the load.
             phioPropertiesCount = int.Parse(nPropertyCount, CultureInfo.InvariantCulture);
 
             for (var i = 1; i <= phioPropertiesCount; i++) {
 
-              name = GetKxfItem(nProps, i.ToString(CultureInfo.InvariantCulture) + "NAME");
+              name = GetKxfItem(nPropSection, i.ToString(CultureInfo.InvariantCulture) + "NAME");
               // A missing NAME shows an info dialog, but the property is still added with an empty
               // name.
               if (string.IsNullOrEmpty(name)) {
                 DialogFactory.OpenInfoDialog(NLS.Get("KX_3"));
               }
 
-              value = GetKxfItem(nProps, i.ToString(CultureInfo.InvariantCulture) + "VALUE");
-              info  = GetKxfItem(nProps, i.ToString(CultureInfo.InvariantCulture) + "INFO");
+              value = GetKxfItem(nPropSection, i.ToString(CultureInfo.InvariantCulture) + "VALUE");
+              info  = GetKxfItem(nPropSection, i.ToString(CultureInfo.InvariantCulture) + "INFO");
 
               retVal.Add(new Property(name, value, info));
 
@@ -831,13 +829,13 @@ namespace Kwt {
       string propSectionName;
       var trid = "WritePhioProperties";
       var bSuccess = true;
-      int countOx, countOx1 = 1;
+      int propertyCount, propertyIndex = 1;
 
       // A null list writes nothing. An empty list writes COUNT=0.
       if (properties == null) {
         return false;
       }
-      countOx = properties.Count;
+      propertyCount = properties.Count;
       
       var propSection = GetPhioKxfEntry(loio, phio, "PROPSECTION");
 
@@ -851,12 +849,12 @@ namespace Kwt {
         propSectionName = propSection;
       }
       // write total count in section
-      bSuccess = bSuccess && SetKxfItem(propSectionName, "COUNT", countOx.ToString(CultureInfo.InvariantCulture), kxfFile);
+      bSuccess = bSuccess && SetKxfItem(propSectionName, "COUNT", propertyCount.ToString(CultureInfo.InvariantCulture), kxfFile);
 
-      // go down the properties list and write key-value pairs indexed by countOx1
+      // go down the properties list and write key-value pairs indexed by propertyIndex
       foreach (var prop in properties) {
 
-        var ix = countOx1.ToString(CultureInfo.InvariantCulture);
+        var ix = propertyIndex.ToString(CultureInfo.InvariantCulture);
 
         bSuccess = bSuccess && SetKxfItem(propSectionName, ix + "NAME", prop.GetName(), kxfFile);
         bSuccess = bSuccess && SetKxfItem(propSectionName, ix + "VALUE", prop.GetValue(), kxfFile);
@@ -864,11 +862,11 @@ namespace Kwt {
 
         trace.Debug(trid,
           "write PHIO-Props to KXF: Section: '" + propSectionName
-          + " '" + countOx1.ToString() + "NAME': '" + prop.GetName()
-          + " '" + countOx1.ToString() + "VALUE': '" + prop.GetValue()
-          + " '" + countOx1.ToString() + "INFO': '" + prop.GetInfo() + "'");
+          + " '" + propertyIndex.ToString() + "NAME': '" + prop.GetName()
+          + " '" + propertyIndex.ToString() + "VALUE': '" + prop.GetValue()
+          + " '" + propertyIndex.ToString() + "INFO': '" + prop.GetInfo() + "'");
 
-        countOx1++;
+        propertyIndex++;
       } // foreach
       UpdateFileSize();
       return bSuccess;

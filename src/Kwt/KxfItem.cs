@@ -38,8 +38,7 @@ namespace Kwt
 
         public object[] GetChildren()
         {
-            object[] children = this.children.ToArray();
-            return children;
+            return this.children.ToArray();
         }
 
         public string GetImage()
@@ -77,12 +76,11 @@ namespace Kwt
 
         public override bool Equals(object obj)
         {
-            bool equals = Equals(obj as KxfItem);
-            return equals;
+            return Equals(obj as KxfItem);
         }
 
         /// <summary>
-        /// Two items are equal when their flags, icon, text, description and whole child list match
+        /// Two items are equal when their flags, icon, text, description, loio and whole child list match
         /// in order.
         /// </summary>
         public bool Equals(KxfItem item)

@@ -90,16 +90,16 @@ namespace Kwt
         }
         public string GetTitle(KwtConst.Role role)
         {
-            string path = null;
+            string title = null;
             foreach (PhioEntry phio in phios)
             {
                 if (phio.GetRole() == role)
                 {
-                    path = phio.GetTitle();
+                    title = phio.GetTitle();
                     break;
                 }
             }
-            return path;
+            return title;
         }
         private string GetPhioDocumentFormat()
         {
@@ -107,16 +107,16 @@ namespace Kwt
         }
         private string GetPhioDocumentFormat(KwtConst.Role role)
         {
-            string path = null;
+            string format = null;
             foreach (PhioEntry phio in phios)
             {
                 if (phio.GetRole() == role)
                 {
-                    path = phio.GetDocumentFormat();
+                    format = phio.GetDocumentFormat();
                     break;
                 }
             }
-            return path;
+            return format;
         }
         /// <summary>
         /// Looks for a non-empty format in this order: DST_CURR, then SRC_CURR, then SRC_PREV, then
@@ -401,16 +401,16 @@ namespace Kwt
 
         public string GetTranslationFileNameShort()
         {
-            string path = null;
+            string fileName = null;
             foreach (PhioEntry phio in phios)
             {
                 if (phio.GetRole() == KwtConst.Role.DST_CURR)
                 {
-                    path = phio.GetPrimFileName();
+                    fileName = phio.GetPrimFileName();
                     break;
                 }
             }
-            return path;
+            return fileName;
         }
 
         /// <summary>
