@@ -197,7 +197,7 @@ namespace Kwt
 
     private bool Launch(bool notepad)
     {
-      bool open = false;
+      bool launched = false;
       const string LAUNCH = "Launch";
       trace.Path(LAUNCH, "->");
 
@@ -205,7 +205,7 @@ namespace Kwt
       {
         if (LaunchApplication(string.Empty, string.Empty, translationFileName, DO_VERB_OPEN) == KwtError.LAUNCH_OK)
         { 
-          open = true;
+          launched = true;
         }
         else 
         {
@@ -220,15 +220,15 @@ namespace Kwt
         // starts.
         if (LaunchApplication(string.Empty, originalFileName, l_ttx_file_name, DO_VERB_TRANSLATE) == KwtError.LAUNCH_OK)
         {
-          open = true;
+          launched = true;
         } 
         else if (LaunchApplication(string.Empty, string.Empty, l_ttx_file_name, DO_VERB_EDIT) == KwtError.LAUNCH_OK)
         {
-          open = true;
+          launched = true;
         }
         else if (LaunchApplication(string.Empty, string.Empty, l_ttx_file_name, DO_VERB_OPEN) == KwtError.LAUNCH_OK)
         {
-          open = true;
+          launched = true;
         }
         else
         {
@@ -238,7 +238,7 @@ namespace Kwt
             
       trace.Path(LAUNCH, "<-");
 
-      return open;
+      return launched;
     }
 
     /// <summary>

@@ -81,18 +81,18 @@ namespace Kwt
     /// 
     /// Possibly give user a chance to save data when closing.
     /// </summary>
-    /// <returns>boolean for checking the shutdown of the channel</returns>
+    /// <returns>true when every editor closed</returns>
     public bool CloseAllSlots()
     {
       bool closed = false;
-      bool channelNotInShutdown = false;
+      bool anyNotClosed = false;
       const string c = "CloseAllSlots";
       trace.Path(c, "->");
 
       if (this.editorSlot1 != null)
       {
         closed = this.editorSlot1.CloseEditor();
-        channelNotInShutdown |= !closed;
+        anyNotClosed |= !closed;
         // A slot whose editor refused to close keeps it, so it is still tracked.
         if (closed)
         {
@@ -102,7 +102,7 @@ namespace Kwt
       if (this.editorSlot2 != null)
       {
         closed = this.editorSlot2.CloseEditor();
-        channelNotInShutdown |= !closed;
+        anyNotClosed |= !closed;
         if (closed)
         {
           this.editorSlot2 = null;
@@ -111,14 +111,14 @@ namespace Kwt
       if (this.editorSlot3 != null)
       {
         closed = this.editorSlot3.CloseEditor();
-        channelNotInShutdown |= !closed;
+        anyNotClosed |= !closed;
         if (closed)
         {
           this.editorSlot3 = null;
         }
       }
       this.trace.Path(c, "<-");
-      return !channelNotInShutdown;
+      return !anyNotClosed;
     }
 
     /// <summary>
@@ -226,7 +226,8 @@ namespace Kwt
     }
 
     /// <summary>
-    /// Calls the close-procedure always, so the trados and oxygene just simulate a change to switch of the propt
+    /// Closes the Word, PowerPoint or Visio adapter of each slot that is still open and not already
+    /// handling a close event; editors started as a process are left alone.
     /// </summary>
     /// <remarks>only called from KWTranslator-Close-procedure</remarks>
     public void CloseOpenedAppl()

@@ -27,7 +27,7 @@ namespace Kwt {
                         trace.Log(METHOD, component);
                     }
                 }
-                // The title is never assigned in this class, so it is null unless set elsewhere.
+                // The title is never assigned, so it is always null.
                 trace.Log(METHOD, "Title: " + title);
             } catch (Exception t) {
                 result = false;

@@ -79,7 +79,7 @@ namespace Kwt
         private static Dictionary<string, string> ReadDictionaryFile(string resource)
         {
             string dataLine;
-            StringComparison io = StringComparison.OrdinalIgnoreCase;
+            StringComparison ignoreCase = StringComparison.OrdinalIgnoreCase;
             Dictionary<string, string> dictionary = new Dictionary<string, string>();
             StringReader textreader = new StringReader(resource);
 
@@ -89,16 +89,16 @@ namespace Kwt
                 {
                     if (!String.IsNullOrEmpty(dataLine) &&
                         dataLine.Contains("=") &&
-                        !dataLine.StartsWith(";", io) &&
-                        !dataLine.StartsWith("#", io) &&
-                        !dataLine.StartsWith("'", io))
+                        !dataLine.StartsWith(";", ignoreCase) &&
+                        !dataLine.StartsWith("#", ignoreCase) &&
+                        !dataLine.StartsWith("'", ignoreCase))
                     {
-                        int pos = dataLine.IndexOf("=", io);
+                        int pos = dataLine.IndexOf("=", ignoreCase);
                         string key = dataLine.Substring(0, pos).Trim();
                         string value = dataLine.Substring(pos + 1).Trim();
                         // remove quotes
-                        if ((value.StartsWith("\"", io) && value.EndsWith("\"", io)) ||
-                            (value.StartsWith("'", io) && value.EndsWith("'", io)))
+                        if ((value.StartsWith("\"", ignoreCase) && value.EndsWith("\"", ignoreCase)) ||
+                            (value.StartsWith("'", ignoreCase) && value.EndsWith("'", ignoreCase)))
                         {
                             value = value.Substring(1, value.Length - 2);
                         }

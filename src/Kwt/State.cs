@@ -61,7 +61,7 @@ namespace Kwt {
         private const string READONLY_OPEN = "READONLY_OPEN";
         /// <summary>
         /// INCOMPLETE has no enum member; it only appears in the dictionary form, mapping in to
-        /// DUMMY and out from every open state.
+        /// DUMMY and out from every open state except READONLY_OPEN, which gives READONLY.
         /// </summary>
         private const string INCOMPLETE = "INCOMPLETE";
 

@@ -141,9 +141,9 @@ namespace Kwt
             try
             {
                 bool isSaved;
-                object origDoc_object;
+                object originalFormat_object;
                 object saveChanges_object;
-                object origFormat_object;
+                object routeDocument_object;
 
                 // The source document must always be closed WITHOUT saving
                 if (!Close_event_src)
@@ -153,10 +153,10 @@ namespace Kwt
                         // Closing without saving keeps the source file unchanged and stops Word
                         // from showing its own save prompt.
                         saveChanges_object = WdSaveOptions.wdDoNotSaveChanges;
-                        origDoc_object     = Type.Missing;
-                        origFormat_object  = Type.Missing;
+                        originalFormat_object     = Type.Missing;
+                        routeDocument_object  = Type.Missing;
 
-                        this.oW_Src.Close(ref saveChanges_object, ref origDoc_object, ref origFormat_object);
+                        this.oW_Src.Close(ref saveChanges_object, ref originalFormat_object, ref routeDocument_object);
                     }
                     catch (Exception e)
                     {
@@ -173,10 +173,10 @@ namespace Kwt
                         try
                         {
                             saveChanges_object = WdSaveOptions.wdDoNotSaveChanges;
-                            origDoc_object     = Type.Missing;
-                            origFormat_object  = Type.Missing;
+                            originalFormat_object     = Type.Missing;
+                            routeDocument_object  = Type.Missing;
 
-                            this.oW_Dst.Close(ref saveChanges_object, ref origDoc_object, ref origFormat_object);
+                            this.oW_Dst.Close(ref saveChanges_object, ref originalFormat_object, ref routeDocument_object);
                         }
                         catch (Exception e)
                         {
@@ -195,10 +195,10 @@ namespace Kwt
                                 saveChanges_object = WdSaveOptions.wdSaveChanges;
                                 // Keeps the destination in its original file format when Word
                                 // saves it during close.
-                                origDoc_object     = WdOriginalFormat.wdOriginalDocumentFormat;
-                                origFormat_object  = Type.Missing;
+                                originalFormat_object     = WdOriginalFormat.wdOriginalDocumentFormat;
+                                routeDocument_object  = Type.Missing;
 
-                                this.oW_Dst.Close(ref saveChanges_object, ref origDoc_object, ref origFormat_object);
+                                this.oW_Dst.Close(ref saveChanges_object, ref originalFormat_object, ref routeDocument_object);
                             }
                             catch (Exception e)
                             {
@@ -212,10 +212,10 @@ namespace Kwt
                             try
                             {
                                 saveChanges_object = WdSaveOptions.wdDoNotSaveChanges;
-                                origDoc_object     = WdOriginalFormat.wdOriginalDocumentFormat;
-                                origFormat_object  = Type.Missing;
+                                originalFormat_object     = WdOriginalFormat.wdOriginalDocumentFormat;
+                                routeDocument_object  = Type.Missing;
 
-                                this.oW_Dst.Close(ref saveChanges_object, ref origDoc_object, ref origFormat_object);
+                                this.oW_Dst.Close(ref saveChanges_object, ref originalFormat_object, ref routeDocument_object);
                             }
                             catch (Exception e)
                             {
@@ -252,10 +252,10 @@ namespace Kwt
                     try
                     {
                         saveChanges_object = WdSaveOptions.wdDoNotSaveChanges;
-                        origDoc_object     = Type.Missing;
-                        origFormat_object  = Type.Missing;
+                        originalFormat_object     = Type.Missing;
+                        routeDocument_object  = Type.Missing;
 
-                        ((Microsoft.Office.Interop.Word._Application)this.oWord).Quit(ref saveChanges_object, ref origDoc_object, ref origFormat_object);
+                        ((Microsoft.Office.Interop.Word._Application)this.oWord).Quit(ref saveChanges_object, ref originalFormat_object, ref routeDocument_object);
                     }
                     catch (Exception e)
                     {
