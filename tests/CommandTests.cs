@@ -10,23 +10,23 @@ using Xunit;
 namespace Kwt.Tests
 {
     /// <summary>
-    /// The package and menu jobs, each through the Translate call FormKwt makes, checked in the
+    /// The package and menu commands, each through the Translate call FormKwt makes, checked in the
     /// package file and in ModelProvider's tree.
     /// </summary>
-    public class JobTests
+    public class CommandTests
     {
         [Fact]
         public void MarksWriteTheStateAndTheTreeIconFollows()
         {
             string path = Fixture.Open("XML");
-            KxfItem document = Jobs.Document();
+            KxfItem document = Helpers.Document();
 
-            Assert.Equal(new[] { NLS.Get("TR_10") }, Fixture.Answering(() => Assert.True(Translate.KwtMarkInProgress(document)), Jobs.Yes));
-            Jobs.AssertState(path, "MODIFIED", "MODIFIED", "INPROGRESS");
+            Assert.Equal(new[] { NLS.Get("TR_10") }, Fixture.Answering(() => Assert.True(Translate.KwtMarkInProgress(document)), Helpers.Yes));
+            Helpers.AssertState(path, "MODIFIED", "MODIFIED", "INPROGRESS");
             Assert.Empty(Fixture.Answering(() => Assert.True(Translate.KwtMarkCompleted(document))));
-            Jobs.AssertState(path, "COMPLETE", "MODIFIED", "COMPLETED");
-            Assert.Equal(new[] { NLS.Get("TR_16") }, Fixture.Answering(() => Assert.True(Translate.KwtMarkToBeTranslated(document)), Jobs.Yes));
-            Jobs.AssertState(path, "UNCHANGED", "UNCHANGED", "TOBETRANSLATED");
+            Helpers.AssertState(path, "COMPLETE", "MODIFIED", "COMPLETED");
+            Assert.Equal(new[] { NLS.Get("TR_16") }, Fixture.Answering(() => Assert.True(Translate.KwtMarkToBeTranslated(document)), Helpers.Yes));
+            Helpers.AssertState(path, "UNCHANGED", "UNCHANGED", "TOBETRANSLATED");
         }
 
         [Fact]
@@ -37,7 +37,7 @@ namespace Kwt.Tests
             Fixture.Ui(() =>
             {
                 Clipboard.SetText("-");
-                Translate.KwtEditCopy(Jobs.Document());
+                Translate.KwtEditCopy(Helpers.Document());
                 copied = Clipboard.GetText();
             });
             Assert.Equal("TECH1", copied);
@@ -48,19 +48,19 @@ namespace Kwt.Tests
         {
             string path = Fixture.Open("XML");
             string dir = Path.GetDirectoryName(path);
-            string translated = Jobs.Write(Path.Combine(dir, "in", "translated.xml"), "Assigned");
-            string extra = Jobs.Write(Path.Combine(dir, "in", "extra.txt"), "Extra");
+            string translated = Helpers.Write(Path.Combine(dir, "in", "translated.xml"), "Assigned");
+            string extra = Helpers.Write(Path.Combine(dir, "in", "extra.txt"), "Extra");
             Translate.refreshTimer?.Stop();
 
-            var shown = Fixture.Answering(() => Assert.True(Translate.KwtAssignTranslatedFile(Jobs.Document())),
-                Fixture.Choose(translated), Jobs.Yes, Fixture.Choose(extra), Jobs.Yes, Fixture.Press(DialogResult.Cancel));
+            var shown = Fixture.Answering(() => Assert.True(Translate.KwtAssignTranslatedFile(Helpers.Document())),
+                Fixture.Choose(translated), Helpers.Yes, Fixture.Choose(extra), Helpers.Yes, Fixture.Press(DialogResult.Cancel));
 
             Assert.Equal(NLS.Get("TR_05") + extra + NLS.Get("TR_07") + "1.\n" + NLS.Get("TR_04"), shown[3]);
             Assert.Equal("Assigned", File.ReadAllText(Path.Combine(dir, "DE", "1", "doc1.xml")));
             Assert.Equal("Extra", File.ReadAllText(Path.Combine(dir, "DE", "1", "extra.txt")));
-            Assert.Equal(new[] { "doc1.xml PRIMARY", "extra.txt INVISIBLE" }, Jobs.Files());
+            Assert.Equal(new[] { "doc1.xml PRIMARY", "extra.txt INVISIBLE" }, Helpers.Files());
             Assert.Equal(new[] { "2", "PRIM", "extra.txt" }, new[] { "2FILE_COUNT", "2FORMAT1", "2FILE_NAME2" }.Select(k => Fixture.Entry(path, "1", k)));
-            Jobs.AssertState(path, "MODIFIED_C_UNCHANGED_T", "MODIFIED", "INPROGRESS");
+            Helpers.AssertState(path, "MODIFIED_C_UNCHANGED_T", "MODIFIED", "INPROGRESS");
             // The cancelled insert ends the loop, and the refresh timer runs again.
             Assert.True(Translate.refreshTimer.Enabled);
         }
@@ -70,22 +70,22 @@ namespace Kwt.Tests
         {
             string path = Fixture.Open("XML");
             string dir = Path.GetDirectoryName(path), dst = Path.Combine(dir, "DE", "1");
-            string b = Jobs.Write(Path.Combine(dir, "in", "b.xml"), "B"), c = Jobs.Write(Path.Combine(dir, "in", "c.xml"), "C");
-            Jobs.Write(Path.Combine(dir, "all", "d.xml"), "D");
-            Jobs.Write(Path.Combine(dir, "all", "e.txt"), "E");
+            string b = Helpers.Write(Path.Combine(dir, "in", "b.xml"), "B"), c = Helpers.Write(Path.Combine(dir, "in", "c.xml"), "C");
+            Helpers.Write(Path.Combine(dir, "all", "d.xml"), "D");
+            Helpers.Write(Path.Combine(dir, "all", "e.txt"), "E");
 
-            Fixture.Answering(() => Translate.KwtInsertComponent(Jobs.Document()), Fixture.Choose(b));
-            Fixture.Ui(() => Assert.True(Translate.KwtMarkComponentAsPrimary(Jobs.File("b.xml"))));
-            Assert.Equal(new[] { "b.xml PRIMARY", "doc1.xml INVISIBLE" }, Jobs.Files());
-            Fixture.Answering(() => Assert.True(Translate.KwtReplaceComponent(Jobs.File("b.xml"))), Fixture.Choose(c));
-            Assert.Equal(new[] { NLS.Get("TR_60") }, Fixture.Answering(() => Assert.True(Translate.KwtDeleteComponent(Jobs.File("doc1.xml"))), Jobs.Yes));
-            Assert.Equal(new[] { "c.xml PRIMARY" }, Jobs.Files());
+            Fixture.Answering(() => Translate.KwtInsertComponent(Helpers.Document()), Fixture.Choose(b));
+            Fixture.Ui(() => Assert.True(Translate.KwtMarkComponentAsPrimary(Helpers.File("b.xml"))));
+            Assert.Equal(new[] { "b.xml PRIMARY", "doc1.xml INVISIBLE" }, Helpers.Files());
+            Fixture.Answering(() => Assert.True(Translate.KwtReplaceComponent(Helpers.File("b.xml"))), Fixture.Choose(c));
+            Assert.Equal(new[] { NLS.Get("TR_60") }, Fixture.Answering(() => Assert.True(Translate.KwtDeleteComponent(Helpers.File("doc1.xml"))), Helpers.Yes));
+            Assert.Equal(new[] { "c.xml PRIMARY" }, Helpers.Files());
             Assert.Equal(new[] { "c.xml" }, Directory.GetFiles(dst).Select(Path.GetFileName));
             Assert.Equal(new[] { "b.xml", "doc1.xml" }, Directory.GetFiles(Path.Combine(dst, "BAK")).Select(Path.GetFileName).OrderBy(n => n));
 
-            Jobs.StartIn(Path.Combine(dir, "all"));
-            Fixture.Answering(() => Assert.True(Translate.KwtReplaceAllComponents(Jobs.Document())), Jobs.Pick("d.xml", "e.txt"));
-            Assert.Equal(new[] { "d.xml PRIMARY", "e.txt INVISIBLE" }, Jobs.Files());
+            Helpers.StartIn(Path.Combine(dir, "all"));
+            Fixture.Answering(() => Assert.True(Translate.KwtReplaceAllComponents(Helpers.Document())), Helpers.Pick("d.xml", "e.txt"));
+            Assert.Equal(new[] { "d.xml PRIMARY", "e.txt INVISIBLE" }, Helpers.Files());
             Assert.Equal(new[] { "2", "d.xml", "PRIM", "e.txt", "" },
                 new[] { "2FILE_COUNT", "2FILE_NAME1", "2FORMAT1", "2FILE_NAME2", "2FORMAT2" }.Select(k => Fixture.Entry(path, "1", k)));
             Assert.Equal("MODIFIED_C_UNCHANGED_T", Fixture.Entry(path, "1", "PROGRESS"));
@@ -97,17 +97,17 @@ namespace Kwt.Tests
             string path = Fixture.Open("XML");
             string translation = Path.Combine(Path.GetDirectoryName(path), "DE", "1", "doc1.xml");
             TreeView tree = Fixture.MainForm.Controls.OfType<TreeView>().Single();
-            Jobs.ScriptEditor(translation);
-            Fixture.Ui(() => Assert.True(Translate.KwtTranslate(Jobs.Document())));
-            Assert.Equal("OPENED", Jobs.Document().GetImage());
+            Helpers.ScriptEditor(translation);
+            Fixture.Ui(() => Assert.True(Translate.KwtTranslate(Helpers.Document())));
+            Assert.Equal("OPENED", Helpers.Document().GetImage());
 
-            Jobs.CloseScriptEditor(translation);
+            Helpers.CloseScriptEditor(translation);
             // As the refresh timer does, off the UI thread.
             var refresh = new Thread(Translate.KwtRefresh);
             refresh.Start();
             refresh.Join();
 
-            Jobs.AssertState(path, "MODIFIED_C_UNCHANGED_T", "MODIFIED", "INPROGRESS");
+            Helpers.AssertState(path, "MODIFIED_C_UNCHANGED_T", "MODIFIED", "INPROGRESS");
             Fixture.Ui(() => Assert.Equal("INPROGRESS", tree.Nodes[0].Nodes[0].ImageKey));
         }
 
@@ -117,13 +117,13 @@ namespace Kwt.Tests
             string bin = Path.Combine(Path.GetTempPath(), "kwt-" + Guid.NewGuid().ToString("N"));
             string log = Path.Combine(bin, "opened");
             Directory.CreateDirectory(bin);
-            Jobs.Executable(Path.Combine(bin, "xdg-open"), "#!/bin/sh\necho \"$1\" >> '" + log + "'\n");
+            Helpers.Executable(Path.Combine(bin, "xdg-open"), "#!/bin/sh\necho \"$1\" >> '" + log + "'\n");
             string help = Path.Combine(KwtConst.APPL_PATH, "en", "KWTranslatorHelp.pdf");
 
-            Jobs.WithPath(bin + ":" + Environment.GetEnvironmentVariable("PATH"), () =>
+            Helpers.WithPath(bin + ":" + Environment.GetEnvironmentVariable("PATH"), () =>
                 Assert.Empty(Fixture.Answering(() => { Help.KwtOnlineHelp(); Help.KwtSapOnTheWorldWideWeb(); })));
 
-            Jobs.WaitFor(() => File.Exists(log) && File.ReadAllLines(log).Length == 2);
+            Helpers.WaitFor(() => File.Exists(log) && File.ReadAllLines(log).Length == 2);
             Assert.Equal(new[] { "http://www.vendor.example/", help }, File.ReadAllLines(log).OrderBy(l => l.StartsWith("/")));
             string pdf = File.ReadAllText(help);
             Assert.StartsWith("%PDF-1.4", pdf);
@@ -135,7 +135,7 @@ namespace Kwt.Tests
         {
             string path = Fixture.Open("XML");
             FormKwt main = Fixture.MainForm;
-            Jobs.KeepSettings(() =>
+            Helpers.KeepSettings(() =>
             {
                 bool stay = true;
                 Fixture.Ui(() => stay = Translate.Quit(Keys.None));
@@ -148,7 +148,7 @@ namespace Kwt.Tests
                 Assert.Matches("^" + NLS.Get("MH_1") + @" \d+ " + System.Text.RegularExpressions.Regex.Escape(NLS.Get("MH_2")) + "$", closing);
 
                 // The next start reads the settings and lists the package in the File menu.
-                Jobs.ClearRecentFiles();
+                Helpers.ClearRecentFiles();
                 Translate.KwtGetRegistrySettings();
                 Fixture.Ui(() =>
                 {
@@ -159,14 +159,14 @@ namespace Kwt.Tests
                     }
                     typeof(FormKwt).GetField("form", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, main);
                 });
-                Assert.Equal("TECH1", Jobs.Document().GetDescription());
+                Assert.Equal("TECH1", Helpers.Document().GetDescription());
                 Assert.NotNull(Translate.GetDocuments());
             });
         }
     }
 
-    /// <summary>Small helpers of the job and rule tests.</summary>
-    internal static class Jobs
+    /// <summary>Small helpers of the command and rule tests.</summary>
+    internal static class Helpers
     {
         public static readonly Action<Form> Yes = Fixture.Press(DialogResult.Yes);
         public static readonly Action<Form> Ok = Fixture.Press(DialogResult.OK);

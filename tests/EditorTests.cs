@@ -46,19 +46,19 @@ namespace Kwt.Tests
             string log = Path.Combine(bin, "opened");
             Directory.CreateDirectory(bin);
             // xdg-open takes the path as it is, without MONO_IOMAP: it must be the file's own path.
-            Jobs.Executable(Path.Combine(bin, "xdg-open"), "#!/bin/sh\nprintf '%s\\n' \"$1\" >> '" + log + "'\n");
+            Helpers.Executable(Path.Combine(bin, "xdg-open"), "#!/bin/sh\nprintf '%s\\n' \"$1\" >> '" + log + "'\n");
 
             var shown = new System.Collections.Generic.List<string>();
-            Jobs.WithPath(bin + ":" + Environment.GetEnvironmentVariable("PATH"), () =>
+            Helpers.WithPath(bin + ":" + Environment.GetEnvironmentVariable("PATH"), () =>
                 shown = Fixture.Answering(() => Assert.True(Translate.KwtTranslate(Fixture.Documents()[0]) && Translate.KwtTranslate(Fixture.Documents()[1]))));
             Assert.Empty(shown);
 
-            Jobs.WaitFor(() => File.Exists(log) && File.ReadAllLines(log).Length == 2);
+            Helpers.WaitFor(() => File.Exists(log) && File.ReadAllLines(log).Length == 2);
             Assert.Equal(new[] { Path.Combine(Path.GetDirectoryName(kxf), "DE", "1", "doc1.xml"), Path.Combine(Path.GetDirectoryName(kxf), "DE", "2", "doc2.htm") },
                 File.ReadAllLines(log).OrderBy(l => l));
 
             // Without any shell program the start fails and is told, and the document stays closed.
-            Jobs.WithPath(Path.Combine(bin, "none"), () => shown = Fixture.Answering(() => Assert.False(Translate.KwtTranslate(Fixture.Documents()[2])), Jobs.Ok));
+            Helpers.WithPath(Path.Combine(bin, "none"), () => shown = Fixture.Answering(() => Assert.False(Translate.KwtTranslate(Fixture.Documents()[2])), Helpers.Ok));
             Assert.Equal(new[] { NLS.Get("ED_5") }, shown);
             Assert.Equal("TOBETRANSLATED", Fixture.Documents()[2].GetImage());
         }

@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Kwt.Tests
 {
-    /// <summary>The rules the package and menu jobs rest on.</summary>
+    /// <summary>The rules the package and menu commands rest on.</summary>
     public class RuleTests
     {
         [Theory]
@@ -46,26 +46,26 @@ namespace Kwt.Tests
                 Translate.KwtOpen(path);
                 Translate.GetDocuments()["LOIO2"].ContentEditTransition();
             });
-            KxfItem readOnly = Jobs.Document(0), open = Jobs.Document(1);
+            KxfItem readOnly = Helpers.Document(0), open = Helpers.Document(1);
             Assert.Equal(new[] { "TRANSLATE", "OPENED" }, new[] { readOnly.GetImage(), open.GetImage() });
 
             var marks = new Func<KxfItem, bool>[] { Translate.KwtMarkToBeTranslated, Translate.KwtMarkInProgress, Translate.KwtMarkCompleted };
             foreach (var mark in marks)
             {
-                Assert.Equal(new[] { NLS.Get("TR_8") }, Fixture.Answering(() => Assert.False(mark(readOnly)), Jobs.Ok));
-                Assert.Equal(new[] { NLS.Get("TR_9") }, Fixture.Answering(() => Assert.False(mark(open)), Jobs.Ok));
+                Assert.Equal(new[] { NLS.Get("TR_8") }, Fixture.Answering(() => Assert.False(mark(readOnly)), Helpers.Ok));
+                Assert.Equal(new[] { NLS.Get("TR_9") }, Fixture.Answering(() => Assert.False(mark(open)), Helpers.Ok));
             }
-            Assert.Equal(new[] { NLS.Get("TR_13") }, Fixture.Answering(() => Assert.False(Translate.KwtMarkInProgress(null)), Jobs.Ok));
+            Assert.Equal(new[] { NLS.Get("TR_13") }, Fixture.Answering(() => Assert.False(Translate.KwtMarkInProgress(null)), Helpers.Ok));
             var components = new Action<KxfItem>[]
             {
                 d => Translate.KwtAssignTranslatedFile(d), d => Translate.KwtInsertComponent(d), d => Translate.KwtReplaceAllComponents(d),
                 d => Translate.KwtMarkComponentAsPrimary((KxfItem)d.GetChildren()[0]), d => Translate.KwtReplaceComponent((KxfItem)d.GetChildren()[0]),
                 d => Translate.KwtDeleteComponent((KxfItem)d.GetChildren()[0]),
             };
-            foreach (var job in components)
+            foreach (var command in components)
             {
-                Assert.Equal(new[] { NLS.Get("TR_3") }, Fixture.Answering(() => job(readOnly), Jobs.Ok));
-                Assert.Equal(new[] { NLS.Get("TR_4") }, Fixture.Answering(() => job(open), Jobs.Ok));
+                Assert.Equal(new[] { NLS.Get("TR_3") }, Fixture.Answering(() => command(readOnly), Helpers.Ok));
+                Assert.Equal(new[] { NLS.Get("TR_4") }, Fixture.Answering(() => command(open), Helpers.Ok));
             }
             Assert.Equal("READONLY", Fixture.Entry(path, "1", "PROGRESS"));
             Assert.Equal("OPENUNCHANGED_C_UNCHANGED_T", Fixture.Entry(path, "2", "PROGRESS"));
@@ -76,25 +76,25 @@ namespace Kwt.Tests
         {
             string path = Fixture.Open("XML");
             string dir = Path.GetDirectoryName(path), dst = Path.Combine(dir, "DE", "1");
-            string x = Jobs.Write(Path.Combine(dir, "in", "x.txt"), "X"), y = Jobs.Write(Path.Combine(dir, "in", "y.txt"), "Y");
+            string x = Helpers.Write(Path.Combine(dir, "in", "x.txt"), "X"), y = Helpers.Write(Path.Combine(dir, "in", "y.txt"), "Y");
 
             // The translated file must have the source's extension; the document goes back.
-            var shown = Fixture.Answering(() => Assert.False(Translate.KwtAssignTranslatedFile(Jobs.Document())), Fixture.Choose(x), Jobs.Ok);
+            var shown = Fixture.Answering(() => Assert.False(Translate.KwtAssignTranslatedFile(Helpers.Document())), Fixture.Choose(x), Helpers.Ok);
             Assert.Equal(NLS.Get("TR_67"), shown.Last());
-            Jobs.AssertState(path, "UNCHANGED", "UNCHANGED", "TOBETRANSLATED");
+            Helpers.AssertState(path, "UNCHANGED", "UNCHANGED", "TOBETRANSLATED");
             Assert.Equal("Translation text 1", File.ReadAllText(Path.Combine(dst, "doc1.xml")));
 
             // The primary keeps its extension and is not deleted.
-            Fixture.Answering(() => Translate.KwtInsertComponent(Jobs.Document()), Fixture.Choose(x));
-            Assert.Equal(new[] { NLS.Get("TR_51") }, Fixture.Answering(() => Assert.False(Translate.KwtMarkComponentAsPrimary(Jobs.File("x.txt"))), Jobs.Ok));
-            Assert.Equal(NLS.Get("TR_51"), Fixture.Answering(() => Assert.False(Translate.KwtReplaceComponent(Jobs.File("doc1.xml"))), Fixture.Choose(y), Jobs.Ok).Last());
-            Assert.Equal(new[] { NLS.Get("TR_58") }, Fixture.Answering(() => Assert.False(Translate.KwtDeleteComponent(Jobs.File("doc1.xml"))), Jobs.Ok));
-            Assert.Equal(new[] { "doc1.xml PRIMARY", "x.txt INVISIBLE" }, Jobs.Files());
+            Fixture.Answering(() => Translate.KwtInsertComponent(Helpers.Document()), Fixture.Choose(x));
+            Assert.Equal(new[] { NLS.Get("TR_51") }, Fixture.Answering(() => Assert.False(Translate.KwtMarkComponentAsPrimary(Helpers.File("x.txt"))), Helpers.Ok));
+            Assert.Equal(NLS.Get("TR_51"), Fixture.Answering(() => Assert.False(Translate.KwtReplaceComponent(Helpers.File("doc1.xml"))), Fixture.Choose(y), Helpers.Ok).Last());
+            Assert.Equal(new[] { NLS.Get("TR_58") }, Fixture.Answering(() => Assert.False(Translate.KwtDeleteComponent(Helpers.File("doc1.xml"))), Helpers.Ok));
+            Assert.Equal(new[] { "doc1.xml PRIMARY", "x.txt INVISIBLE" }, Helpers.Files());
 
             // BAK keeps the folder as it was before the first replace, once.
             File.WriteAllText(Path.Combine(dst, "doc1.xml"), "Changed");
-            Fixture.Answering(() => Assert.True(Translate.KwtReplaceComponent(Jobs.File("x.txt"))), Fixture.Choose(y));
-            Assert.Equal(new[] { "doc1.xml PRIMARY", "y.txt INVISIBLE" }, Jobs.Files());
+            Fixture.Answering(() => Assert.True(Translate.KwtReplaceComponent(Helpers.File("x.txt"))), Fixture.Choose(y));
+            Assert.Equal(new[] { "doc1.xml PRIMARY", "y.txt INVISIBLE" }, Helpers.Files());
             Assert.Equal(new[] { "doc1.xml", "y.txt" }, Directory.GetFiles(dst).Select(Path.GetFileName).OrderBy(n => n));
             Assert.Equal(new[] { "doc1.xml", "x.txt" }, Directory.GetFiles(Path.Combine(dst, "BAK")).Select(Path.GetFileName).OrderBy(n => n));
             Assert.Equal("Translation text 1", File.ReadAllText(Path.Combine(dst, "BAK", "doc1.xml")));
@@ -104,25 +104,25 @@ namespace Kwt.Tests
         public void RecentFilesKeepFourSlotsWithoutDuplicatesAcrossTheSettings()
         {
             string[] lastFiles = { "LastFile1", "LastFile2", "LastFile3", "LastFile4" };
-            Jobs.KeepSettings(() =>
+            Helpers.KeepSettings(() =>
             {
-                Jobs.ClearRecentFiles();
+                Helpers.ClearRecentFiles();
                 string[] opened = Enumerable.Range(0, 5).Select(i => Fixture.Open("XML")).ToArray();
                 Fixture.Ui(() => Translate.KwtOpen(opened[2]));
                 string[] expected = { opened[4], opened[3], opened[2], opened[1] };
                 Assert.Equal(expected, Translate.GetRecentFilesList());
                 Fixture.Ui(() => Translate.Quit(Keys.None));
                 Assert.Equal(expected, lastFiles.Select(n => WinRegistry.Get(n, "")));
-                Jobs.ClearRecentFiles();
+                Helpers.ClearRecentFiles();
                 Translate.KwtGetRegistrySettings();
                 Assert.Equal(expected, Translate.GetRecentFilesList());
 
                 // Empty slots are stored as "-" and read back empty.
-                Jobs.ClearRecentFiles();
+                Helpers.ClearRecentFiles();
                 string one = Fixture.Open("XML");
                 Fixture.Ui(() => Translate.Quit(Keys.None));
                 Assert.Equal(new[] { one, "-", "-", "-" }, lastFiles.Select(n => WinRegistry.Get(n, "")));
-                Jobs.ClearRecentFiles();
+                Helpers.ClearRecentFiles();
                 Translate.KwtGetRegistrySettings();
                 Assert.Equal(new[] { one, "", "", "" }, Translate.GetRecentFilesList());
             });
@@ -133,20 +133,20 @@ namespace Kwt.Tests
         {
             string path = Fixture.Open("XML");
             string translation = Path.Combine(Path.GetDirectoryName(path), "DE", "1", "doc1.xml");
-            Jobs.ScriptEditor(translation);
-            Fixture.Ui(() => Assert.True(Translate.KwtTranslate(Jobs.Document())));
+            Helpers.ScriptEditor(translation);
+            Fixture.Ui(() => Assert.True(Translate.KwtTranslate(Helpers.Document())));
             try
             {
-                var shown = Fixture.Answering(() => Assert.True(Translate.Quit(Keys.None)), Jobs.Ok);
+                var shown = Fixture.Answering(() => Assert.True(Translate.Quit(Keys.None)), Helpers.Ok);
                 Assert.EndsWith("doc1.xml" + Environment.NewLine, shown.Single());
                 Assert.NotNull(Translate.GetDocuments());
 
                 // The translator closes the editor when asked, so its saved translation counts.
-                Jobs.KeepSettings(() =>
+                Helpers.KeepSettings(() =>
                 {
-                    shown = Fixture.Answering(() => Assert.False(Translate.Quit(Keys.Shift)), Jobs.Yes, f =>
+                    shown = Fixture.Answering(() => Assert.False(Translate.Quit(Keys.Shift)), Helpers.Yes, f =>
                     {
-                        Jobs.CloseScriptEditor(translation);
+                        Helpers.CloseScriptEditor(translation);
                         f.DialogResult = DialogResult.OK;
                     });
                     Assert.Equal(new[] { NLS.Get("TR_91"), NLS.Get("ED_8") }, shown);
@@ -167,7 +167,7 @@ namespace Kwt.Tests
         public void HelpMenuAboutTraceStatusAnimationAndTheWebPageFailure()
         {
             FormKwt form = Fixture.MainForm;
-            string about = Fixture.Answering(() => DialogFactory.OpenAboutDialog(), Jobs.Ok).Single();
+            string about = Fixture.Answering(() => DialogFactory.OpenAboutDialog(), Helpers.Ok).Single();
             Assert.All(Enumerable.Range(1, 6), i => Assert.Contains(NLS.Get("ABOUT_DLG_MSG" + i), about));
 
             StatusStrip strip = form.Controls.OfType<StatusStrip>().Single();
@@ -191,7 +191,7 @@ namespace Kwt.Tests
                 }
             });
             var seen = new List<string>();
-            Jobs.WaitFor(() =>
+            Helpers.WaitFor(() =>
             {
                 Fixture.Ui(() => { if (seen.LastOrDefault() != status.Text) seen.Add(status.Text); });
                 return seen.Last() == NLS.Get("WELCOME");
@@ -200,7 +200,7 @@ namespace Kwt.Tests
             Assert.StartsWith(seen[seen.Count - 3], NLS.Get("HL_12"));
 
             string empty = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "kwt-" + Guid.NewGuid().ToString("N"))).FullName;
-            Jobs.WithPath(empty, () => Assert.Equal(new[] { NLS.Get("HL_10") }, Fixture.Answering(() => Help.KwtSapOnTheWorldWideWeb(), Jobs.Ok)));
+            Helpers.WithPath(empty, () => Assert.Equal(new[] { NLS.Get("HL_10") }, Fixture.Answering(() => Help.KwtSapOnTheWorldWideWeb(), Helpers.Ok)));
         }
     }
 }

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Kwt.Tests
 {
-    /// <summary>The start job and the open-package job.</summary>
+    /// <summary>Starting the program and opening a package.</summary>
     public class StartTests
     {
         [Fact]
